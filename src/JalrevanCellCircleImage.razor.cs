@@ -1,0 +1,55 @@
+namespace JALREVAN.UI;
+
+/// <summary>
+/// Coluna com avatar circular e legenda empilhada.
+/// </summary>
+public partial class JalrevanCellCircleImage
+{
+    /// <summary>
+    /// Endereco da imagem do avatar.
+    /// </summary>
+    [Parameter]
+    public string? Src { get; set; }
+
+    /// <summary>
+    /// Texto alternativo da imagem, passado ao avatar como nome.
+    /// </summary>
+    [Parameter, EditorRequired]
+    public string Alt { get; set; } = string.Empty;
+
+    /// <summary>
+    /// Texto principal da celula.
+    /// </summary>
+    [Parameter]
+    public string? Text { get; set; }
+
+    /// <summary>
+    /// Linha de apoio na cor neutra, mais apagada.
+    /// </summary>
+    [Parameter]
+    public string? Supporting { get; set; }
+
+    /// <summary>
+    /// Quando verdadeiro, o texto principal recebe a cor de apoio e peso de destaque.
+    /// </summary>
+    [Parameter]
+    public bool Highlight { get; set; }
+
+    /// <summary>
+    /// Alinhamento do conteudo dentro da celula.
+    /// </summary>
+    [Parameter]
+    public JalrevanAlign Align { get; set; }
+
+    /// <summary>
+    /// Classe CSS adicional para a celula.
+    /// </summary>
+    [Parameter]
+    public string? Class { get; set; }
+
+    /// <summary>
+    /// Atributos adicionais repassados para a celula.
+    /// </summary>
+    [Parameter(CaptureUnmatchedValues = true)]
+    public IReadOnlyDictionary<string, object>? AdditionalAttributes { get; set; }
+}
