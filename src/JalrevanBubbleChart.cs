@@ -39,7 +39,7 @@ public class JalrevanBubbleChart : JalrevanRadialChartBase
         __builder.AddMultipleAttributes(1, AdditionalAttributes);
         __builder.AddAttribute(2, "class", RootClass);
 
-        if (Estado == JalrevanChartState.Normal)
+        if (Estado == EstadoDoGrafico.Desenho)
         {
             __builder.OpenElement(3, "div");
             __builder.AddAttribute(4, "class", "jalrevan-chart__area");

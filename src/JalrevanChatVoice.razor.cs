@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using JALREVAN.UI.Icones;
 
 namespace JALREVAN.UI;
 
@@ -28,7 +27,7 @@ public class JalrevanChatVoice : ComponentBase
 	[Parameter]
 	public double Progress { get; set; }
 
-	/// <summary>Está tocando? Troca o ícone (<c>JalrevanIconName.Pause2</c> contra <c>Play2</c>) e o rótulo falado. Padrão <c>false</c>: parado.</summary>
+	/// <summary>Está tocando? Troca o ícone (<c>JalrevanIconName.Pause</c> contra <c>Play</c>) e o rótulo falado. Padrão <c>false</c>: parado.</summary>
 	[Parameter]
 	public bool Playing { get; set; }
 
@@ -84,13 +83,13 @@ public class JalrevanChatVoice : ComponentBase
 		builder.AddAttribute(2, "class", Css.Join(new string?[] { "jalrevan-chat-bubble", LadoCss, "jalrevan-chat-bubble--voz", Class }));
 
 		builder.OpenComponent<JalrevanIconButton>(3);
-		builder.AddComponentParameter(4, "Icon", Playing ? JalrevanIconName.Pause2 : JalrevanIconName.Play2);
+		builder.AddComponentParameter(4, "Icon", Playing ? JalrevanIconName.Pause : JalrevanIconName.Play);
 		builder.AddComponentParameter(5, "Label", Playing ? PauseLabel : PlayLabel);
 		builder.AddComponentParameter(6, "Variant", JalrevanButtonVariant.Soft);
 		builder.AddComponentParameter(7, "Size", JalrevanSize.Medium);
 		// The right-side bubble gets a neutral button and the left-side bubble a primary one,
 		// presumably to contrast with each bubble's own colour.
-		builder.AddComponentParameter(8, "Color", Side == JalrevanChatSide.Right ? JalrevanColor.Neutral : JalrevanColor.Primary);
+		builder.AddComponentParameter(8, "Color", Side == JalrevanChatSide.Right ? JalrevanColor.Neutral : JalrevanColor.Accent);
 		// OnToggle is only forwarded. Playing and Progress change only when the caller sets them
 		// again.
 		builder.AddComponentParameter(9, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnToggle));

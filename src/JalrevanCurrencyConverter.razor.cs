@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using JALREVAN.UI.Icones;
 
 namespace JALREVAN.UI;
 
@@ -18,7 +17,7 @@ public class JalrevanCurrencyConverter : ComponentBase
     /// </summary>
     private static readonly JalrevanColor[] Cores =
     [
-        JalrevanColor.Primary
+        JalrevanColor.Accent
     ];
 
     [Parameter, EditorRequired]

@@ -31,7 +31,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
     /// A thick ring keeps 64% of the radius as its hole and a thin ring keeps 93%, so the band is
     /// 36% or 7% of the radius wide.
     /// </summary>
-    private double RaioInterno => Raio * (Thickness == JalrevanDonutThickness.Thick ? 0.64 : 0.93);
+    private double RaioInterno => RaioExterno * (Thickness == JalrevanDonutThickness.Thick ? 0.64 : 0.93);
 
     private bool Meia => Shape == JalrevanDonutShape.Half;
 
@@ -44,11 +44,11 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
     private double Varredura => Meia ? Math.PI : 2 * Math.PI;
 
     /// <summary>
-    /// The half ring's viewBox is only Raio tall, so just the upper half of the circle is visible.
+    /// The half ring's viewBox is only RaioExterno tall, so just the upper half of the circle is visible.
     /// </summary>
     private string ViewBox => Meia
-        ? "0 0 " + JalrevanChartScale.Svg(2 * Raio) + " " + JalrevanChartScale.Svg(Raio)
-        : "0 0 " + JalrevanChartScale.Svg(2 * Raio) + " " + JalrevanChartScale.Svg(2 * Raio);
+        ? "0 0 " + JalrevanChartScale.Svg(2 * RaioExterno) + " " + JalrevanChartScale.Svg(RaioExterno)
+        : "0 0 " + JalrevanChartScale.Svg(2 * RaioExterno) + " " + JalrevanChartScale.Svg(2 * RaioExterno);
 
     /// <summary>
     /// Com <see cref="Dashed"/>, corta o arco em tracos alinhados a partir do inicio da rosca, com uma folga
@@ -91,7 +91,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
             var pontos = new List<PontoDeFoco>();
             // Each tooltip anchor sits at the slice's middle angle, halfway between the inner and
             // outer radius.
-            pontos.AddRange(Pedacos(Inicio, Varredura).Select(p => FocoDaFatia(p.Indice, (p.Inicio + p.Fim) / 2, (Raio + RaioInterno) / 2,
+            pontos.AddRange(Pedacos(Inicio, Varredura).Select(p => FocoDaFatia(p.Indice, (p.Inicio + p.Fim) / 2, (RaioExterno + RaioInterno) / 2,
                 [new ItemDaDica(JalrevanChartRamp.Radial(Palette, p.Indice, Fatias.Count), Porcentagem(p.Fracao), Formatar(p.Fatia.Value))])));
             return pontos;
         }
@@ -109,7 +109,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
         __builder.AddMultipleAttributes(1, AdditionalAttributes);
         __builder.AddAttribute(2, "class", RootClass);
 
-        if (Estado == JalrevanChartState.Normal)
+        if (Estado == EstadoDoGrafico.Desenho)
         {
             __builder.OpenElement(3, "div");
             __builder.AddAttribute(4, "class", "jalrevan-chart__radial jalrevan-chart__area");
@@ -127,7 +127,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
                 {
                     __builder.OpenElement(11, "path");
                     __builder.AddAttribute(12, "class", "jalrevan-chart__trilha jalrevan-chart__cor--neutral-100");
-                    __builder.AddAttribute(13, "d", JalrevanChartArc.Setor(Raio, Raio, Raio, RaioInterno, de, ate));
+                    __builder.AddAttribute(13, "d", JalrevanChartArc.Setor(RaioExterno, RaioExterno, RaioExterno, RaioInterno, de, ate));
                     __builder.CloseElement();
                 }
             }
@@ -140,7 +140,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
                 {
                     __builder.OpenElement(14, "path");
                     __builder.AddAttribute(15, "class", "jalrevan-chart__fatia " + JalrevanChartRamp.Radial(Palette, pedaco.Indice, Fatias.Count));
-                    __builder.AddAttribute(16, "d", JalrevanChartArc.Setor(Raio, Raio, Raio, RaioInterno, de, ate));
+                    __builder.AddAttribute(16, "d", JalrevanChartArc.Setor(RaioExterno, RaioExterno, RaioExterno, RaioInterno, de, ate));
                     __builder.CloseElement();
                 }
             }

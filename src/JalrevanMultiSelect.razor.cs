@@ -178,7 +178,7 @@ public class JalrevanMultiSelect<TValue> : JalrevanInputBase<IReadOnlyList<TValu
         builder.AddMarkupContent(58, "\n");
 
         builder.OpenComponent<JalrevanIcon>(59);
-        builder.AddComponentParameter(60, "Name", this._aberto ? JalrevanIconName.ChevronUp : JalrevanIconName.ChevronDown);
+        builder.AddComponentParameter(60, "Name", this._aberto ? JalrevanIconName.AltArrowUp : JalrevanIconName.AltArrowDown);
         builder.AddComponentParameter(61, "Size", 20);
         builder.AddComponentParameter(62, "Class", "jalrevan-field__icon");
         builder.CloseComponent();

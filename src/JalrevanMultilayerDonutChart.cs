@@ -70,7 +70,7 @@ public class JalrevanMultilayerDonutChart : JalrevanRadialChartBase
             // filled arc, halfway across the ring's thickness.
             lista.AddRange(Aneis.Where(a => a.Fracao > 0).Select(a => FocoDaFatia(
                 a.Indice,
-                Inicio + a.Fracao * Tau / 2,
+                JalrevanChartArc.Topo + a.Fracao * Math.Tau / 2,
                 (a.Externo + a.Interno) / 2,
                 [new ItemDaDica(JalrevanChartRamp.Radial(Palette, a.Indice, Fatias.Count), Porcentagem(a.Fracao), Formatar(Fatias[a.Indice].Value))])));
             return lista;
@@ -112,7 +112,7 @@ public class JalrevanMultilayerDonutChart : JalrevanRadialChartBase
                 var anel = Aneis[i];
                 builder.OpenElement(11, "path");
                 builder.AddAttribute(12, "class", "jalrevan-chart__trilha jalrevan-chart__cor--neutral-100");
-                builder.AddAttribute(13, "d", JalrevanChartArc.Setor(124, 124, anel.Externo, anel.Interno, Inicio, Inicio + Tau));
+                builder.AddAttribute(13, "d", JalrevanChartArc.Setor(124, 124, anel.Externo, anel.Interno, JalrevanChartArc.Topo, JalrevanChartArc.Topo + Math.Tau));
                 builder.CloseElement();
                 if (anel.Fracao > 0)
                 {
@@ -120,7 +120,7 @@ public class JalrevanMultilayerDonutChart : JalrevanRadialChartBase
                     builder.AddAttribute(15, "class", "jalrevan-chart__fatia " + JalrevanChartRamp.Radial(Palette, anel.Indice, Fatias.Count));
                     // The fill starts at the same angle as the track and sweeps its fraction of a
                     // full turn, so 0.5 covers half the ring.
-                    builder.AddAttribute(16, "d", JalrevanChartArc.Setor(124, 124, anel.Externo, anel.Interno, Inicio, Inicio + anel.Fracao * Tau));
+                    builder.AddAttribute(16, "d", JalrevanChartArc.Setor(124, 124, anel.Externo, anel.Interno, JalrevanChartArc.Topo, JalrevanChartArc.Topo + anel.Fracao * Math.Tau));
                     builder.CloseElement();
                 }
             }

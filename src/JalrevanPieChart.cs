@@ -22,7 +22,7 @@ public class JalrevanPieChart : JalrevanRadialChartBase
             var lista = new List<PontoDeFoco>();
             // Each tooltip sits at the slice's middle angle, 124 × 0.6 = 74.4 points from the
             // centre, well inside the slice and away from the rim.
-            lista.AddRange(Pedacos(Inicio, Tau).Select(p => FocoDaFatia(
+            lista.AddRange(Pedacos(JalrevanChartArc.Topo, Math.Tau).Select(p => FocoDaFatia(
                 p.Indice,
                 (p.Inicio + p.Fim) / 2,
                 124 * 0.6,
@@ -57,16 +57,16 @@ public class JalrevanPieChart : JalrevanRadialChartBase
             {
                 builder.OpenElement(11, "path");
                 builder.AddAttribute(12, "class", "jalrevan-chart__trilha jalrevan-chart__cor--neutral-100");
-                builder.AddAttribute(13, "d", JalrevanChartArc.Setor(124, 124, 124, 0, Inicio, Inicio + Tau));
+                builder.AddAttribute(13, "d", JalrevanChartArc.Setor(124, 124, 124, 0, JalrevanChartArc.Topo, JalrevanChartArc.Topo + Math.Tau));
                 builder.CloseElement();
             }
 
-            foreach (var pedaco in Pedacos(Inicio, Tau))
+            foreach (var pedaco in Pedacos(JalrevanChartArc.Topo, Math.Tau))
             {
                 builder.OpenElement(14, "path");
                 builder.AddAttribute(15, "class", "jalrevan-chart__fatia " + JalrevanChartRamp.Radial(Palette, pedaco.Indice, Fatias.Count));
                 // An inner radius of 0 turns the ring sector into a wedge that closes at the
-                // centre. The slices follow one another from Inicio around a full turn.
+                // centre. The slices follow one another from the top around a full turn.
                 builder.AddAttribute(16, "d", JalrevanChartArc.Setor(124, 124, 124, 0, pedaco.Inicio, pedaco.Fim));
                 builder.CloseElement();
             }

@@ -44,7 +44,7 @@ public class JalrevanRating : ComponentBase
         __builder.AddAttribute(4, "aria-label", NomeAcessivel);
 
         // Score mode always shows a single full star whatever the value; only the number changes.
-        if (Display == JalrevanRatingDisplay.Score)
+        if (Display == JalrevanRatingDisplay.Compact)
         {
             // Uma estrela seguida do numero.
             __builder.OpenElement(6, "span");
@@ -74,7 +74,7 @@ public class JalrevanRating : ComponentBase
                 __builder.OpenComponent(21, typeof(JalrevanIcon));
                 __builder.AddComponentParameter(22, nameof(JalrevanIcon.Name), JalrevanIconName.Star);
                 __builder.AddComponentParameter(23, nameof(JalrevanIcon.Style),
-                    cheia ? JalrevanIconStyle.BoldFill : JalrevanIconStyle.BoldRegular);
+                    cheia ? JalrevanIconStyle.Bold : JalrevanIconStyle.Linear);
                 __builder.AddComponentParameter(24, nameof(JalrevanIcon.Size), Size);
                 __builder.CloseComponent();
                 __builder.CloseElement();

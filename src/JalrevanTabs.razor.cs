@@ -32,7 +32,7 @@ public class JalrevanTabs : ComponentBase
     public RenderFragment? ChildContent { get; set; }
 
     /// <summary>
-    /// Como as opções aparecem. Com <see cref="JalrevanTabsVariant.Pills"/> são cápsulas;
+    /// Como as opções aparecem. Com <see cref="JalrevanTabsVariant.Button"/> são cápsulas;
     /// com <see cref="JalrevanTabsVariant.Floating"/> são uma aba flutuando em cima de cada cartão
     /// de conteúdo, como um fichário.
     /// </summary>
@@ -41,7 +41,7 @@ public class JalrevanTabs : ComponentBase
 
     /// <summary>
     /// Forma das cápsulas: com <see cref="JalrevanFieldShape.Pill"/> ficam arredondadas. Só vale
-    /// para a variante <see cref="JalrevanTabsVariant.Pills"/>.
+    /// para a variante <see cref="JalrevanTabsVariant.Button"/>.
     /// </summary>
     [Parameter]
     public JalrevanFieldShape Shape { get; set; }
@@ -99,7 +99,7 @@ public class JalrevanTabs : ComponentBase
     private string Classes => Css.Join(
         "jalrevan-tabs",
         "jalrevan-tabs--" + Variant.ToString().ToLowerInvariant(),
-        Variant == JalrevanTabsVariant.Pills && Shape == JalrevanFieldShape.Pill ? "jalrevan-tabs--pill" : null,
+        Variant == JalrevanTabsVariant.Button && Shape == JalrevanFieldShape.Pill ? "jalrevan-tabs--pill" : null,
         JalrevanColorCss.Class(Color, "JalrevanTabs", Cores),
         Class);
 

@@ -159,7 +159,7 @@ public class JalrevanTextFieldSelect<TOption> : JalrevanStringInputBase
             builder.AddMarkupContent(51, "\n");
 
             builder.OpenComponent<JalrevanIcon>(52);
-            builder.AddComponentParameter(53, "Name", _aberto ? JalrevanIconName.ChevronUp : JalrevanIconName.ChevronDown);
+            builder.AddComponentParameter(53, "Name", _aberto ? JalrevanIconName.AltArrowUp : JalrevanIconName.AltArrowDown);
             builder.AddComponentParameter(54, "Size", 20);
             builder.AddComponentParameter(55, "Class", "jalrevan-field__icon");
             builder.CloseComponent();

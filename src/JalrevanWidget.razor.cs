@@ -235,7 +235,7 @@ public class JalrevanWidget : ComponentBase, IDisposable
             builder.CloseElement();
 
             builder.OpenComponent<JalrevanIcon>(38);
-            builder.AddComponentParameter(39, "Name", _aberto ? JalrevanIconName.ChevronUp : JalrevanIconName.ChevronDown);
+            builder.AddComponentParameter(39, "Name", _aberto ? JalrevanIconName.AltArrowUp : JalrevanIconName.AltArrowDown);
             builder.AddComponentParameter(40, "Size", 22);
             builder.AddComponentParameter(41, "Class", "jalrevan-widget__chevron");
             builder.CloseComponent();
