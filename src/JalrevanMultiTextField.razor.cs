@@ -75,20 +75,30 @@ public class JalrevanMultiTextField : JalrevanInputBase<IReadOnlyList<string>>
         builder.AddAttribute(30, "disabled", this.Disabled);
         builder.AddAttribute(31, "aria-invalid", this.AriaInvalid);
         builder.AddAttribute(32, "aria-describedby", this.AriaDescribedBy);
-        // The draft is kept on every keystroke because Adicionar reads it when Enter or a comma is
-        // pressed.
-        builder.AddAttribute(33, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => _rascunho = e.Value?.ToString() ?? string.Empty));
+        // The draft is kept on every keystroke because Adicionar reads it when Enter is pressed; a
+        // comma arrives here, already in the text.
+        builder.AddAttribute(33, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => this.AoDigitar(e.Value?.ToString() ?? string.Empty)));
         builder.AddAttribute(34, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, this.AoTeclar));
         builder.CloseElement();
 
         builder.CloseElement();
     }
 
+    /// <summary>
+    /// A comma typed at the end turns the draft into a tag as well: the browser has already put it
+    /// in the text, which is why Adicionar strips a trailing comma.
+    /// </summary>
+    private void AoDigitar(string texto)
+    {
+        if(texto.EndsWith(','))
+            this.Adicionar(texto);
+        else
+            _rascunho = texto;
+    }
+
     private void AoTeclar(KeyboardEventArgs e)
     {
-        // The comma key turns the draft into a tag as well, which is why Adicionar strips a
-        // trailing comma.
-        if(e.Key is "Enter" or ",")
+        if(e.Key=="Enter")
         {
             this.Adicionar(_rascunho);
         }
