@@ -1,6 +1,8 @@
 using JALREVAN.UI.Example.Components;
 
 var builder = WebApplication.CreateBuilder(args);
+// Serve _framework/ and _content/JALREVAN.UI/ straight from the build, in any environment.
+builder.WebHost.UseStaticWebAssets();
 builder.Services.AddRazorComponents().AddInteractiveServerComponents();
 
 var app = builder.Build();
