@@ -183,7 +183,7 @@ public class JalrevanPagination : ComponentBase
     {
         var alvo = Atual;
         var todos = 2 * Siblings + 1;
-        var comeco = Math.Max(2, Math.Min(alvo - Siblings, PageCount - todos));
+        var comeco = Math.Max(2, Math.Min(alvo - Siblings, PageCount + 1 - todos));
         var fim = Math.Min(PageCount - 1, Math.Max(alvo + Siblings, todos));
 
         // Se o vao entre a primeira e o que aparece caberia um numero, o vao nao serve para nada: junta os dois.
