@@ -141,6 +141,12 @@ public abstract class JalrevanRadialChartBase : JalrevanChartBase
         b.CloseElement();
     };
 
+    /// <summary>
+    /// The height of the drawing the focus boxes are measured against: the full square, or less
+    /// for a chart that shows only part of it.
+    /// </summary>
+    private protected virtual double AlturaDoDesenho => Lado;
+
     // Foco no meio da fatia: a âncora da tooltip é um quadrado em torno do ponto médio da fatia,
     // em percentuais do card, a mesma para o mouse e para o teclado.
     private protected JalrevanChartBase.PontoDeFoco FocoDaFatia(int indice, double anguloMeio, double raioMeio,
@@ -153,9 +159,9 @@ public abstract class JalrevanRadialChartBase : JalrevanChartBase
 
         return new JalrevanChartBase.PontoDeFoco(
             (leste - Raio) / Lado * 100.0,
-            (sul - Raio) / Lado * 100.0,
+            (sul - Raio) / AlturaDoDesenho * 100.0,
             Lado_Percentual,
-            Lado_Percentual,
+            Raio * 2 / AlturaDoDesenho * 100.0,
             Fatias[indice].Name,
             itens,
             0);
