@@ -362,6 +362,9 @@ public class JalrevanFilter : ComponentBase, IDisposable
         // O foco voltou pra dentro, ou alguém já cuidou de fechar.
         if (_temFoco || !_aberto)
         {
+            // A mousedown inside that kept focus inside is spent here too, so it cannot hold up
+            // the next close.
+            _interacaoDentro = false;
             return;
         }
 

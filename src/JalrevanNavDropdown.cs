@@ -182,8 +182,9 @@ public class JalrevanNavDropdown : ComponentBase, IDisposable
         {
             _iniciado = true;
             // The caller's state first; when the first render lands inside this group
-            // and the menu is not collapsed, it opens automatically.
-            _aberto = Expanded || (RotaDentro && !Recolhida);
+            // and the menu is not collapsed, it opens automatically. Expanded is written locally
+            // too, as in Alternar, so the next parameter update keeps it open.
+            _aberto = Expanded = Expanded || (RotaDentro && !Recolhida);
         }
         else
         {

@@ -395,6 +395,9 @@ public class JalrevanWidget : ComponentBase, IDisposable
 
         if (_temFoco || !_aberto)
         {
+            // A mousedown inside that kept focus inside is spent here too, so it cannot hold up
+            // the next close.
+            _interacaoDentro = false;
             return;
         }
 
