@@ -50,7 +50,7 @@ public abstract class JalrevanSeriesChartBase : JalrevanChartBase
 
     private protected string ClasseTamanho => "jalrevan-chart--" + Size.ToString().ToLowerInvariant();
 
-    /// <summary>The distance between two neighbouring categories along the value axis.</summary>
+    /// <summary>The distance between two neighbouring categories; the radar measures it as an angle.</summary>
     private protected virtual double Faixa => Categorias.Count > 1 ? Comprimento / (Categorias.Count - 1) : Comprimento;
 
     /// <summary>
@@ -66,7 +66,7 @@ public abstract class JalrevanSeriesChartBase : JalrevanChartBase
     }
 
     private IEnumerable<double> Presentes =>
-        from s in Enumerable.Range(0, Series.Count)
+        from s in Enumerable.Range(0, Series?.Count ?? 0)
         from c in Enumerable.Range(0, Categorias.Count)
         let valor = Valor(s, c)
         where valor is not null
@@ -138,7 +138,7 @@ public abstract class JalrevanSeriesChartBase : JalrevanChartBase
     };
 
     /// <summary>No series, no categories or no present value: the empty view.</summary>
-    private protected override bool SemDado => Series.Count == 0 || Categorias.Count == 0 || !Presentes.Any();
+    private protected override bool SemDado => Series is not { Count: > 0 } || Categorias.Count == 0 || !Presentes.Any();
 
     protected override void OnParametersSet()
     {
