@@ -35,13 +35,13 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
 
     private bool Meia => Shape == JalrevanDonutShape.Half;
 
+    /// <summary>The half ring's drawing is only RaioExterno tall.</summary>
+    private protected override double AlturaDoDesenho => Meia ? RaioExterno : Lado;
+
     /// <summary>
     /// A full ring starts at 3π/2 and sweeps 2π. A half ring starts at π and sweeps π, drawing only
     /// the upper half.
     /// </summary>
-    /// <summary>The half ring's drawing is only RaioExterno tall.</summary>
-    private protected override double AlturaDoDesenho => Meia ? RaioExterno : Lado;
-
     private double Inicio => Meia ? Math.PI : 3 * Math.PI / 2;
 
     private double Varredura => Meia ? Math.PI : 2 * Math.PI;

@@ -56,8 +56,8 @@ for (const slug of lista(catalogo, "FileSlugs")) {
   escrever(join(www, "icons", "file", `${slug}.svg`), '<svg xmlns="http://www.w3.org/2000/svg" viewBox="0 0 40 40"></svg>\n');
 }
 
-// A 1×1 transparent WebP (lossless), shown at the size the mascot asks for.
-const webp = Buffer.from("UklGRhoAAABXRUJQVlA4TA0AAAAvAAAAEAcQERGIiP4HAA==", "base64");
+// A 1×1 transparent WebP (lossless, written by cwebp), shown at the size the mascot asks for.
+const webp = Buffer.from("UklGRhQAAABXRUJQVlA4TAgAAAAvAAAAEIiICA==", "base64");
 const mascotes = readFileSync(join(src, "JalrevanMascotCatalog.cs"), "utf8");
 let imagens = 0;
 for (const [, arquivo, larguras] of mascotes.matchAll(/new\("([^"]+)",[\s\S]*?new\[\]\s*\{([^}]*)\}/g)) {
