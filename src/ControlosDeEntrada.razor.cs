@@ -135,9 +135,9 @@ public partial class JalrevanSelect<TValue> : JalrevanInputBase<TValue>
     }
 
     /// <summary>
-    /// Escreve a opção como texto, conforme o conversor do Blazor.
+    /// Escreve a opção como texto, conforme o conversor do Blazor, na cultura invariante com que a escolha é lida.
     /// </summary>
-    private static string Formatar(TValue item) => BindConverter.FormatValue(item)?.ToString();
+    private static string Formatar(TValue item) => BindConverter.FormatValue(item, CultureInfo.InvariantCulture)?.ToString();
 
     /// <summary>
     /// Formata o valor atual para o campo escondido que o leva no envio do formulário.

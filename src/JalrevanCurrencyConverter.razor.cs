@@ -13,7 +13,7 @@ public class JalrevanCurrencyConverter : ComponentBase
 {
     /// <summary>
     /// The colour list handed to JalrevanColorCss.Class together with the component name. It
-    /// currently holds only Primary.
+    /// currently holds only Accent.
     /// </summary>
     private static readonly JalrevanColor[] Cores =
     [

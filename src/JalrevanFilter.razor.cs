@@ -214,8 +214,10 @@ public class JalrevanFilter : ComponentBase, IDisposable
             // A tabindex of -1 lets the panel receive focus from code without becoming a tab stop.
             builder.AddAttribute(35, "tabindex", "-1");
             // Mousedown fires before the focusout caused by the same click, so the flag is already
-            // set when AoPerderFoco checks it.
+            // set when AoPerderFoco reads it. The click's mouseup clears it, so a click that moved no
+            // focus leaves nothing behind for a later close.
             builder.AddAttribute(36, "onmousedown", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _interacaoDentro = true; }));
+            builder.AddAttribute(36, "onmouseup", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _interacaoDentro = false; }));
             builder.AddAttribute(37, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, AoTeclarPainel));
             builder.AddElementReferenceCapture(38, valor => _painel = valor);
 
@@ -340,6 +342,8 @@ public class JalrevanFilter : ComponentBase, IDisposable
         // This is cleared before the wait. A focusin during the 60 ms sets it again, and that
         // keeps the panel open.
         _temFoco = false;
+        // Read before the wait, during which the mouseup of the same click clears the flag.
+        var interacaoDentro = _interacaoDentro;
 
         if (!_aberto)
         {
@@ -370,7 +374,7 @@ public class JalrevanFilter : ComponentBase, IDisposable
 
         // O foco só "saiu" porque o usuário clicou dentro do painel.
         // Foca de volta no painel pra evitar que o menu feche.
-        if (_interacaoDentro)
+        if (interacaoDentro)
         {
             // The flag is reset here so that only the focus loss caused by that click is treated
             // as an internal interaction.

@@ -152,7 +152,7 @@ public partial class JalrevanIconSelector : JalrevanInputBase<JalrevanIconName?>
     {
         validationErrorMessage = null;
         if (string.IsNullOrWhiteSpace(value)) { result = null; return true; }
-        if (Enum.TryParse<JalrevanIconName>(value, ignoreCase: true, out var icone)) { result = icone; return true; }
+        if (Enum.TryParse<JalrevanIconName>(value, ignoreCase: true, out var icone) && Enum.IsDefined(icone)) { result = icone; return true; }
         result = null;
         validationErrorMessage = "Não reconhecemos o ícone escolhido em " + (Label ?? FieldIdentifier.FieldName) + ".";
         return false;

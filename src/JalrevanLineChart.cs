@@ -124,9 +124,9 @@ public class JalrevanLineChart : JalrevanSeriesChartBase
             var valor = Valor(serie, c);
             if (valor is null)
             {
-                // A series' curve stops at its first missing value. Later values in that series
-                // are not drawn, even though the tooltips still list them.
-                break;
+                // A missing value is skipped: the curve goes on from the value before it to the
+                // next one, so later values are drawn as the tooltips list them.
+                continue;
             }
 
             // SVG y grows downward, so the scaled height is subtracted from the bottom of the plot

@@ -28,14 +28,17 @@ public class JalrevanMarkerButton : ComponentBase
     [Parameter(CaptureUnmatchedValues = true)]
     public IReadOnlyDictionary<string, object>? AdditionalAttributes { get; set; }
     
+    private string? _rotulo;
+    private string? _rotuloMarcado;
+
     /// <summary>
-    /// The defaults are written into the parameters themselves. Once filled, they are only replaced
-    /// when the parent passes a new value for that parameter.
+    /// The defaults are kept apart from the parameters, so they follow the current Type until the
+    /// parent passes a label of its own.
     /// </summary>
     protected override void OnParametersSet()
     {
-        Label         ??= Type == JalrevanMarkerType.Bookmark ? "Salvar nos marcadores"  : "Marcar como favorito";
-        MarkedLabel   ??= Type == JalrevanMarkerType.Bookmark ? "Tirar dos marcadores"   : "Tirar dos favoritos";
+        _rotulo         = Label       ?? (Type == JalrevanMarkerType.Bookmark ? "Salvar nos marcadores"  : "Marcar como favorito");
+        _rotuloMarcado  = MarkedLabel ?? (Type == JalrevanMarkerType.Bookmark ? "Tirar dos marcadores"   : "Tirar dos favoritos");
     }
 
     /// <summary>
@@ -64,8 +67,8 @@ public class JalrevanMarkerButton : ComponentBase
         // aria-pressed carries the state, and the label changes with it so the announced action
         // matches the next click.
         builder.AddAttribute(4, "aria-pressed", Marked ? "true" : "false");
-        builder.AddAttribute(5, "aria-label", Marked ? MarkedLabel : Label);
-        builder.AddAttribute(6, "title", Marked ? MarkedLabel : Label);
+        builder.AddAttribute(5, "aria-label", Marked ? _rotuloMarcado : _rotulo);
+        builder.AddAttribute(6, "title", Marked ? _rotuloMarcado : _rotulo);
         builder.AddAttribute(7, "disabled", Disabled);
         builder.AddAttribute(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Alternar));
         builder.OpenComponent<JalrevanIcon>(9);

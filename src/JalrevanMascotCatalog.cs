@@ -21,7 +21,7 @@ namespace JALREVAN.UI
             {
                 [JalrevanMascotName.AlienDocumentation] = new("renvomex-mascot-alien-documentation-centered",
                     "Alien da RENVOMEX consulta um painel holográfico de documentação técnica.",
-                    0.563, new[] { 320, 640, 960 }),
+                    1.0, new[] { 320, 640 }),
                 [JalrevanMascotName.AlienIntegrations] = new("renvomex-mascot-alien-integrations-centered",
                     "Alien da RENVOMEX conecta módulos holográficos, representando integrações e APIs.",
                     1.0, new[] { 320, 640 }),

@@ -55,8 +55,9 @@ public class JalrevanMenu : ComponentBase
     private bool _aberto;
     private bool _temFoco;
     /// <summary>
-    /// Set when the key pressed in the panel is Tab. While it is false, key presses in the panel
-    /// lose their browser default; while it is true, Tab can still move focus out.
+    /// Set when the key pressed in the panel is Tab, and cleared when the panel opens again. While it
+    /// is false, key presses in the panel lose their browser default. The default is set at render,
+    /// so the Tab itself has already lost it: AoTeclarPainel hands focus back to the trigger.
     /// </summary>
     private bool _tabSaindo;
     /// <summary>
@@ -124,7 +125,7 @@ public class JalrevanMenu : ComponentBase
             builder.AddAttribute(26, "aria-labelledby", InputId);
             builder.AddAttribute(27, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, AoTeclarPainel));
             // Stops arrows, Space, Home and End from scrolling the page or activating natively.
-            // Tab is left alone so it can leave the menu.
+            // Tab is stopped too; it closes the menu with focus back on the trigger.
             builder.AddEventPreventDefaultAttribute(28, "onkeydown", !_tabSaindo);
             // Fixed cascade of this menu, so entries can register with it and report a choice.
             // Changes to the menu do not re-render every entry.
@@ -153,6 +154,7 @@ public class JalrevanMenu : ComponentBase
     {
         _aberto = !_aberto;
         if (!_aberto) return;
+        _tabSaindo = false;
         // Opening by click targets the first enabled entry. Focus moves in OnAfterRenderAsync,
         // once the entries exist.
         _ativo = 0;
@@ -166,6 +168,7 @@ public class JalrevanMenu : ComponentBase
         // and Space reach Alternar through the button's click.
         if (!seta || _aberto) return;
         _aberto = true;
+        _tabSaindo = false;
         // ArrowUp targets the last entry. The number of enabled entries is unknown until they
         // render, so the marker is resolved then.
         _ativo = e.Key == "ArrowUp" ? UltimoItem : 0;
@@ -181,7 +184,7 @@ public class JalrevanMenu : ComponentBase
         if (itens.Count == 0)
         {
             if (e.Key == "Escape") Fechar(devolverFoco: true);
-            else if (e.Key == "Tab") Fechar(devolverFoco: false);
+            else if (e.Key == "Tab") Fechar(devolverFoco: true);
             return;
         }
 
@@ -209,9 +212,9 @@ public class JalrevanMenu : ComponentBase
                 Fechar(devolverFoco: true);
                 break;
             case "Tab":
-                // Leaving by Tab does not pull focus back to the trigger, so the browser's own Tab
-                // move stands.
-                Fechar(devolverFoco: false);
+                // The browser's own Tab move was stopped with the other keys, so focus goes back
+                // to the trigger instead of falling to the page when the panel goes away.
+                Fechar(devolverFoco: true);
                 break;
         }
     }

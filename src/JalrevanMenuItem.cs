@@ -50,7 +50,8 @@ public class JalrevanMenuItem : ComponentBase, IDisposable
         {
             builder.OpenElement(0, "a");
             builder.AddMultipleAttributes(1, AdditionalAttributes);
-            builder.AddAttribute(2, "href", Href);
+            // A disabled entry has no address, so a click cannot navigate past Escolher's check.
+            builder.AddAttribute(2, "href", Disabled ? null : Href);
             builder.AddAttribute(3, "role", "menuitem");
             // Kept out of the Tab order. Entries are reached with the menu's arrow keys, which
             // move focus with FocarAsync.

@@ -261,7 +261,7 @@ public class JalrevanMultiSelect<TValue> : JalrevanInputBase<IReadOnlyList<TValu
         _devolverFoco=devolverFoco;
     }
 
-    private static string? Formatar(TValue item)=>BindConverter.FormatValue(item)?.ToString();
+    private static string? Formatar(TValue item)=>BindConverter.FormatValue(item, CultureInfo.InvariantCulture)?.ToString();
 
     protected override bool TryParseValueFromString(string? value, out IReadOnlyList<TValue> result, [NotNullWhen(false)] out string? validationErrorMessage)
     {

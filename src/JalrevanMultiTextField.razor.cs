@@ -78,6 +78,9 @@ public class JalrevanMultiTextField : JalrevanInputBase<IReadOnlyList<string>>
         // The draft is kept on every keystroke because Adicionar reads it when Enter is pressed; a
         // comma arrives here, already in the text.
         builder.AddAttribute(33, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => this.AoDigitar(e.Value?.ToString() ?? string.Empty)));
+        // As @bind does: the renderer takes the typed text as the box's last value, so an emptied
+        // draft clears the box even when the draft was already empty (a lone comma).
+        builder.SetUpdatesAttributeName("value");
         builder.AddAttribute(34, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, this.AoTeclar));
         builder.CloseElement();
 

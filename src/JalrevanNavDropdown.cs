@@ -183,7 +183,9 @@ public class JalrevanNavDropdown : ComponentBase, IDisposable
             _iniciado = true;
             // The caller's state first; when the first render lands inside this group
             // and the menu is not collapsed, it opens automatically. Expanded is written locally
-            // too, as in Alternar, so the next parameter update keeps it open.
+            // and told to the caller, as in Alternar, so the next parameter update keeps it open
+            // even when the caller binds Expanded.
+            if (!Expanded && RotaDentro && !Recolhida) _ = ExpandedChanged.InvokeAsync(true);
             _aberto = Expanded = Expanded || (RotaDentro && !Recolhida);
         }
         else

@@ -92,8 +92,8 @@ public class JalrevanTabs : ComponentBase
     private static readonly JalrevanColor[] Cores = [default(JalrevanColor)];
 
     /// <summary>
-    /// The variant name becomes a modifier class in lowercase, so Pills gives
-    /// "jalrevan-tabs--pills". The pill class is added only when the variant is Pills and the shape
+    /// The variant name becomes a modifier class in lowercase, so Button gives
+    /// "jalrevan-tabs--button". The pill class is added only when the variant is Button and the shape
     /// is Pill.
     /// </summary>
     private string Classes => Css.Join(

@@ -270,8 +270,10 @@ public class JalrevanWidget : ComponentBase, IDisposable
             builder.AddAttribute(52, "aria-labelledby", string.IsNullOrWhiteSpace(PanelTitle) ? InputId : TituloId);
             builder.AddAttribute(53, "tabindex", "-1");
             // The mousedown on the panel fires before the focusout that the click causes. This
-            // flag tells AoPerderFoco not to close the panel.
+            // flag tells AoPerderFoco not to close the panel; the click's mouseup clears it, so a
+            // click that moved no focus leaves nothing behind for a later close.
             builder.AddAttribute(54, "onmousedown", EventCallback.Factory.Create<MouseEventArgs>(this, () => _interacaoDentro = true));
+            builder.AddAttribute(54, "onmouseup", EventCallback.Factory.Create<MouseEventArgs>(this, () => _interacaoDentro = false));
             builder.AddElementReferenceCapture(55, referencia => _painel = referencia);
 
             if (!string.IsNullOrWhiteSpace(PanelTitle))
@@ -375,6 +377,8 @@ public class JalrevanWidget : ComponentBase, IDisposable
     private async Task AoPerderFoco()
     {
         _temFoco = false;
+        // Read before the wait, during which the mouseup of the same click clears the flag.
+        var interacaoDentro = _interacaoDentro;
         if (!_aberto)
         {
             return;
@@ -401,7 +405,7 @@ public class JalrevanWidget : ComponentBase, IDisposable
             return;
         }
 
-        if (_interacaoDentro)
+        if (interacaoDentro)
         {
             _interacaoDentro = false;
             // The mark is used once: it is cleared, and focus goes back to the panel, which takes

@@ -79,6 +79,9 @@ public class ConteudoTests : Contexto
         Assert.StartsWith("_content/JALREVAN.UI/mascotes/", img.GetAttribute("src"));
         Assert.Contains("320w", img.GetAttribute("srcset"));
         Assert.False(string.IsNullOrWhiteSpace(img.GetAttribute("alt")));
+        // The default, AlienDocumentation, is a centred picture: square, offered at 320 and 640.
+        Assert.Equal("320", img.GetAttribute("height"));
+        Assert.DoesNotContain("960w", img.GetAttribute("srcset"));
     }
 
     [Fact]
