@@ -185,8 +185,9 @@ public class JalrevanNavDropdown : ComponentBase, IDisposable
             // and the menu is not collapsed, it opens automatically. Expanded is written locally
             // and told to the caller, as in Alternar, so the next parameter update keeps it open
             // even when the caller binds Expanded.
-            if (!Expanded && RotaDentro && !Recolhida) _ = ExpandedChanged.InvokeAsync(true);
-            _aberto = Expanded = Expanded || (RotaDentro && !Recolhida);
+            var abreSozinho = !Expanded && RotaDentro && !Recolhida;
+            if (abreSozinho) _ = ExpandedChanged.InvokeAsync(true);
+            _aberto = Expanded = Expanded || abreSozinho;
         }
         else
         {
