@@ -33,58 +33,58 @@ public class JalrevanBubbleChart : JalrevanRadialChartBase
         [(0, 122), (312, 97), (206.5, 176.5), (269, 161)],
     ];
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "figure");
-        __builder.AddMultipleAttributes(1, AdditionalAttributes);
-        __builder.AddAttribute(2, "class", RootClass);
+        builder.OpenElement(0, "figure");
+        builder.AddMultipleAttributes(1, AdditionalAttributes);
+        builder.AddAttribute(2, "class", RootClass);
 
         if (Estado == EstadoDoGrafico.Desenho)
         {
-            __builder.OpenElement(3, "div");
-            __builder.AddAttribute(4, "class", "jalrevan-chart__area");
-            __builder.OpenElement(5, "svg");
-            __builder.AddAttribute(6, "class", "jalrevan-chart__desenho");
-            __builder.AddAttribute(7, "viewBox", ViewBox);
-            __builder.AddAttribute(8, "role", "img");
-            __builder.AddAttribute(9, "aria-label", Label);
-            __builder.AddAttribute(10, "focusable", "false");
+            builder.OpenElement(3, "div");
+            builder.AddAttribute(4, "class", "jalrevan-chart__area");
+            builder.OpenElement(5, "svg");
+            builder.AddAttribute(6, "class", "jalrevan-chart__desenho");
+            builder.AddAttribute(7, "viewBox", ViewBox);
+            builder.AddAttribute(8, "role", "img");
+            builder.AddAttribute(9, "aria-label", Label);
+            builder.AddAttribute(10, "focusable", "false");
             // Slices with a value of zero or less produce no bubble. If nothing is positive, or
             // the effective total is not positive, the svg is drawn empty.
             foreach (var bolha in Bolhas())
             {
-                __builder.OpenElement(11, "g");
+                builder.OpenElement(11, "g");
                 // The colour comes from the slice's original index, so a skipped slice does not
                 // move the colours of the others.
-                __builder.AddAttribute(12, "class", JalrevanChartRamp.Radial(Palette, bolha.Indice, Fatias.Count));
-                __builder.OpenElement(13, "circle");
-                __builder.AddAttribute(14, "class", "jalrevan-chart__fatia");
-                __builder.AddAttribute(15, "cx", JalrevanChartScale.Svg(bolha.X));
-                __builder.AddAttribute(16, "cy", JalrevanChartScale.Svg(bolha.Y));
-                __builder.AddAttribute(17, "r", JalrevanChartScale.Svg(bolha.Diametro / 2));
-                __builder.CloseElement();
+                builder.AddAttribute(12, "class", JalrevanChartRamp.Radial(Palette, bolha.Indice, Fatias.Count));
+                builder.OpenElement(13, "circle");
+                builder.AddAttribute(14, "class", "jalrevan-chart__fatia");
+                builder.AddAttribute(15, "cx", JalrevanChartScale.Svg(bolha.X));
+                builder.AddAttribute(16, "cy", JalrevanChartScale.Svg(bolha.Y));
+                builder.AddAttribute(17, "r", JalrevanChartScale.Svg(bolha.Diametro / 2));
+                builder.CloseElement();
                 // The label is drawn only when the bubble is at least 46 units across, so it fits
                 // inside the circle.
                 if (bolha.Diametro >= DiametroMinimoParaTexto)
                 {
-                    __builder.AddContent(18, Rotulo(bolha.X, bolha.Y, Porcentagem(bolha.Fracao)));
+                    builder.AddContent(18, Rotulo(bolha.X, bolha.Y, Porcentagem(bolha.Fracao)));
                 }
 
-                __builder.CloseElement();
+                builder.CloseElement();
             }
 
-            __builder.CloseElement();
-            __builder.AddMarkupContent(19, "\n        ");
-            __builder.AddContent(20, Dicas);
-            __builder.CloseElement();
-            __builder.AddContent(21, TabelaDeDados);
+            builder.CloseElement();
+            builder.AddMarkupContent(19, "\n        ");
+            builder.AddContent(20, Dicas);
+            builder.CloseElement();
+            builder.AddContent(21, TabelaDeDados);
         }
         else
         {
-            __builder.AddContent(22, EstadoAlternativo);
+            builder.AddContent(22, EstadoAlternativo);
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 
     private string ViewBox => "0 0 " + JalrevanChartScale.Svg(LarguraTotal) + " " + JalrevanChartScale.Svg(AlturaTotal);

@@ -36,29 +36,29 @@ public class JalrevanChartLegend : ComponentBase
 
     private string RootClass => Css.Join("jalrevan-chart-legenda", Stacked ? "jalrevan-chart-legenda--empilhada" : null, Class);
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "ul");
-        __builder.AddMultipleAttributes(1, AdditionalAttributes);
-        __builder.AddAttribute(2, "class", RootClass);
+        builder.OpenElement(0, "ul");
+        builder.AddMultipleAttributes(1, AdditionalAttributes);
+        builder.AddAttribute(2, "class", RootClass);
         // The index and count passed to the ramp must match the chart's own order, so that each
         // legend colour matches its series or slice.
         for (var i = 0; i < Itens.Count; i++)
         {
             var item = Itens[i];
-            __builder.OpenElement(3, "li");
-            __builder.AddAttribute(4, "class", "jalrevan-chart-legenda__item");
-            __builder.OpenElement(5, "span");
-            __builder.AddAttribute(6, "class", "jalrevan-chart-legenda__marca " + JalrevanChartRamp.DaLegenda(Ramp, Palette, i, Itens.Count));
+            builder.OpenElement(3, "li");
+            builder.AddAttribute(4, "class", "jalrevan-chart-legenda__item");
+            builder.OpenElement(5, "span");
+            builder.AddAttribute(6, "class", "jalrevan-chart-legenda__marca " + JalrevanChartRamp.DaLegenda(Ramp, Palette, i, Itens.Count));
             // The colour marker is decorative. The name and value carry the meaning for assistive
             // technology.
-            __builder.AddAttribute(7, "aria-hidden", "true");
-            __builder.CloseElement();
-            __builder.AddMarkupContent(8, "\n            ");
-            __builder.OpenElement(9, "span");
-            __builder.AddAttribute(10, "class", "jalrevan-chart-legenda__nome");
-            __builder.AddContent(11, item.Name);
-            __builder.CloseElement();
+            builder.AddAttribute(7, "aria-hidden", "true");
+            builder.CloseElement();
+            builder.AddMarkupContent(8, "\n            ");
+            builder.OpenElement(9, "span");
+            builder.AddAttribute(10, "class", "jalrevan-chart-legenda__nome");
+            builder.AddContent(11, item.Name);
+            builder.CloseElement();
 
             // The colon and the value span appear only when Value is non-empty. A name-only item
             // has no trailing separator.
@@ -66,16 +66,16 @@ public class JalrevanChartLegend : ComponentBase
             {
                 // The separator is aria-hidden, so a screen reader reads the name and value
                 // without the colon.
-                __builder.AddMarkupContent(12, "<span class=\"jalrevan-chart-legenda__separador\" aria-hidden=\"true\">:</span>\n                ");
-                __builder.OpenElement(13, "span");
-                __builder.AddAttribute(14, "class", "jalrevan-chart-legenda__valor");
-                __builder.AddContent(15, item.Value);
-                __builder.CloseElement();
+                builder.AddMarkupContent(12, "<span class=\"jalrevan-chart-legenda__separador\" aria-hidden=\"true\">:</span>\n                ");
+                builder.OpenElement(13, "span");
+                builder.AddAttribute(14, "class", "jalrevan-chart-legenda__valor");
+                builder.AddContent(15, item.Value);
+                builder.CloseElement();
             }
 
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 }

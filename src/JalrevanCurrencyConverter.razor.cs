@@ -149,7 +149,7 @@ public class JalrevanCurrencyConverter : ComponentBase
         builder.AddComponentParameter(47, "Color", Color);
         builder.AddComponentParameter(48, "Class", "jalrevan-converter__acao");
         // Converted to the nullable type before being passed as the StartIcon parameter.
-        builder.AddComponentParameter(49, "StartIcon", (JalrevanIconName?)ActionIcon);
+        builder.AddComponentParameter(49, "StartIcon", ActionIcon);
         builder.AddComponentParameter(50, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnConvert));
         builder.AddComponentParameter(51, "Disabled", Disabled);
         builder.AddComponentParameter(52, "ChildContent", (RenderFragment)(acao => acao.AddContent(53, ActionText)));

@@ -106,32 +106,32 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
         Dashed ? "jalrevan-chart--tracejada" : null,
         ClasseDeAnimacao, Class);
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "figure");
-        __builder.AddMultipleAttributes(1, AdditionalAttributes);
-        __builder.AddAttribute(2, "class", RootClass);
+        builder.OpenElement(0, "figure");
+        builder.AddMultipleAttributes(1, AdditionalAttributes);
+        builder.AddAttribute(2, "class", RootClass);
 
         if (Estado == EstadoDoGrafico.Desenho)
         {
-            __builder.OpenElement(3, "div");
-            __builder.AddAttribute(4, "class", "jalrevan-chart__radial jalrevan-chart__area");
-            __builder.OpenElement(5, "svg");
-            __builder.AddAttribute(6, "class", "jalrevan-chart__desenho");
-            __builder.AddAttribute(7, "viewBox", ViewBox);
-            __builder.AddAttribute(8, "role", "img");
-            __builder.AddAttribute(9, "aria-label", Label);
-            __builder.AddAttribute(10, "focusable", "false");
+            builder.OpenElement(3, "div");
+            builder.AddAttribute(4, "class", "jalrevan-chart__radial jalrevan-chart__area");
+            builder.OpenElement(5, "svg");
+            builder.AddAttribute(6, "class", "jalrevan-chart__desenho");
+            builder.AddAttribute(7, "viewBox", ViewBox);
+            builder.AddAttribute(8, "role", "img");
+            builder.AddAttribute(9, "aria-label", Label);
+            builder.AddAttribute(10, "focusable", "false");
             // The track is drawn before the slices, so the slices paint over it.
             if (ComTrilha)
             {
                 // `cor--neutral-100` do kit: cor sem ordem de series, decorativa.
                 foreach (var (de, ate) in Trechos(Inicio, Inicio + Varredura))
                 {
-                    __builder.OpenElement(11, "path");
-                    __builder.AddAttribute(12, "class", "jalrevan-chart__trilha jalrevan-chart__cor--neutral-100");
-                    __builder.AddAttribute(13, "d", JalrevanChartArc.Setor(RaioExterno, RaioExterno, RaioExterno, RaioInterno, de, ate));
-                    __builder.CloseElement();
+                    builder.OpenElement(11, "path");
+                    builder.AddAttribute(12, "class", "jalrevan-chart__trilha jalrevan-chart__cor--neutral-100");
+                    builder.AddAttribute(13, "d", JalrevanChartArc.Setor(RaioExterno, RaioExterno, RaioExterno, RaioInterno, de, ate));
+                    builder.CloseElement();
                 }
             }
 
@@ -141,50 +141,50 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
                 // share the slice's colour class.
                 foreach (var (de, ate) in Trechos(pedaco.Inicio, pedaco.Fim))
                 {
-                    __builder.OpenElement(14, "path");
-                    __builder.AddAttribute(15, "class", "jalrevan-chart__fatia " + JalrevanChartRamp.Radial(Palette, pedaco.Indice, Fatias.Count));
-                    __builder.AddAttribute(16, "d", JalrevanChartArc.Setor(RaioExterno, RaioExterno, RaioExterno, RaioInterno, de, ate));
-                    __builder.CloseElement();
+                    builder.OpenElement(14, "path");
+                    builder.AddAttribute(15, "class", "jalrevan-chart__fatia " + JalrevanChartRamp.Radial(Palette, pedaco.Indice, Fatias.Count));
+                    builder.AddAttribute(16, "d", JalrevanChartArc.Setor(RaioExterno, RaioExterno, RaioExterno, RaioInterno, de, ate));
+                    builder.CloseElement();
                 }
             }
 
-            __builder.CloseElement();
-            __builder.AddMarkupContent(TracosNaMeiaVolta, "\n\n            ");
-            __builder.AddContent(18, Dicas);
+            builder.CloseElement();
+            builder.AddMarkupContent(TracosNaMeiaVolta, "\n\n            ");
+            builder.AddContent(18, Dicas);
 
             // The centre block is rendered only when there is a value or a detail to show in it.
             if (CenterValue is not null || CenterDetail is not null)
             {
                 // O miolo da rosca fica fora da arvore de acessibilidade.
-                __builder.OpenElement(19, "div");
-                __builder.AddAttribute(20, "class", "jalrevan-chart__centro");
+                builder.OpenElement(19, "div");
+                builder.AddAttribute(20, "class", "jalrevan-chart__centro");
                 // The figure already has an aria-label, the tooltips and the data table. Hiding
                 // the centre keeps its number from being read a second time.
-                __builder.AddAttribute(21, "aria-hidden", "true");
+                builder.AddAttribute(21, "aria-hidden", "true");
                 if (CenterValue is not null)
                 {
-                    __builder.OpenComponent<JalrevanText>(22);
-                    __builder.AddComponentParameter(23, "Variant", JalrevanTextVariant.DisplayXl);
-                    __builder.AddComponentParameter(24, "Element", JalrevanTextElement.Span);
-                    __builder.AddAttribute(25, "ChildContent", (RenderFragment)(__builder2 =>
+                    builder.OpenComponent<JalrevanText>(22);
+                    builder.AddComponentParameter(23, "Variant", JalrevanTextVariant.DisplayXl);
+                    builder.AddComponentParameter(24, "Element", JalrevanTextElement.Span);
+                    builder.AddAttribute(25, "ChildContent", (RenderFragment)(conteudo =>
                     {
-                        __builder2.AddContent(26, CenterValue);
+                        conteudo.AddContent(26, CenterValue);
                     }));
-                    __builder.CloseComponent();
+                    builder.CloseComponent();
                 }
 
-                __builder.AddContent(27, CenterDetail);
-                __builder.CloseElement();
+                builder.AddContent(27, CenterDetail);
+                builder.CloseElement();
             }
 
-            __builder.CloseElement();
-            __builder.AddContent(28, TabelaDeDados);
+            builder.CloseElement();
+            builder.AddContent(28, TabelaDeDados);
         }
         else
         {
-            __builder.AddContent(29, EstadoAlternativo);
+            builder.AddContent(29, EstadoAlternativo);
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 }

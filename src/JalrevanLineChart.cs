@@ -11,47 +11,47 @@ namespace JALREVAN.UI;
 /// </summary>
 public class JalrevanLineChart : JalrevanSeriesChartBase
 {
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "figure");
-        __builder.AddMultipleAttributes(1, AdditionalAttributes);
-        __builder.AddAttribute(2, "class", RootClass);
+        builder.OpenElement(0, "figure");
+        builder.AddMultipleAttributes(1, AdditionalAttributes);
+        builder.AddAttribute(2, "class", RootClass);
 
         if (Estado == EstadoDoGrafico.Desenho)
         {
-            __builder.OpenElement(3, "div");
-            __builder.AddAttribute(4, "class", "jalrevan-chart__area");
-            __builder.OpenElement(5, "svg");
-            __builder.AddAttribute(6, "class", "jalrevan-chart__desenho");
-            __builder.AddAttribute(7, "viewBox", ViewBox);
-            __builder.AddAttribute(8, "role", "img");
-            __builder.AddAttribute(9, "aria-label", Label);
-            __builder.AddAttribute(10, "focusable", "false");
+            builder.OpenElement(3, "div");
+            builder.AddAttribute(4, "class", "jalrevan-chart__area");
+            builder.OpenElement(5, "svg");
+            builder.AddAttribute(6, "class", "jalrevan-chart__desenho");
+            builder.AddAttribute(7, "viewBox", ViewBox);
+            builder.AddAttribute(8, "role", "img");
+            builder.AddAttribute(9, "aria-label", Label);
+            builder.AddAttribute(10, "focusable", "false");
 
             // Grade horizontal do eixo de valores.
-            __builder.OpenElement(11, "g");
-            __builder.AddAttribute(12, "class", "jalrevan-chart__grade");
+            builder.OpenElement(11, "g");
+            builder.AddAttribute(12, "class", "jalrevan-chart__grade");
             foreach (var linha in GradeHorizontal())
             {
-                __builder.OpenElement(13, "line");
-                __builder.AddAttribute(14, "x1", JalrevanChartScale.Svg(Margem));
-                __builder.AddAttribute(15, "y1", JalrevanChartScale.Svg(linha.Pos));
-                __builder.AddAttribute(16, "x2", JalrevanChartScale.Svg(Margem + Comprimento));
-                __builder.AddAttribute(17, "y2", JalrevanChartScale.Svg(linha.Pos));
-                __builder.CloseElement();
+                builder.OpenElement(13, "line");
+                builder.AddAttribute(14, "x1", JalrevanChartScale.Svg(Margem));
+                builder.AddAttribute(15, "y1", JalrevanChartScale.Svg(linha.Pos));
+                builder.AddAttribute(16, "x2", JalrevanChartScale.Svg(Margem + Comprimento));
+                builder.AddAttribute(17, "y2", JalrevanChartScale.Svg(linha.Pos));
+                builder.CloseElement();
                 if (ShowAxis)
                 {
                     // The value labels are drawn inside the grid group at x 40, anchored as each
                     // grid line specifies.
-                    __builder.AddContent(18, Texto("jalrevan-chart__valor", 40, linha.Pos, linha.Ancora, FormatarEixo(linha.Valor)));
+                    builder.AddContent(18, Texto("jalrevan-chart__valor", 40, linha.Pos, linha.Ancora, FormatarEixo(linha.Valor)));
                 }
             }
 
-            __builder.CloseElement();
-            __builder.AddMarkupContent(19, "\n\n            ");
+            builder.CloseElement();
+            builder.AddMarkupContent(19, "\n\n            ");
 
-            __builder.OpenElement(20, "g");
-            __builder.AddAttribute(21, "class", "jalrevan-chart__curvas");
+            builder.OpenElement(20, "g");
+            builder.AddAttribute(21, "class", "jalrevan-chart__curvas");
             for (var s = 0; s < Series.Count; s++)
             {
                 var pontos = Pontos(s);
@@ -60,41 +60,41 @@ public class JalrevanLineChart : JalrevanSeriesChartBase
                     continue;
                 }
 
-                __builder.OpenElement(22, "path");
-                __builder.AddAttribute(23, "class", "jalrevan-chart__curva " + JalrevanChartRamp.Linha(s, Series.Count));
+                builder.OpenElement(22, "path");
+                builder.AddAttribute(23, "class", "jalrevan-chart__curva " + JalrevanChartRamp.Linha(s, Series.Count));
                 // pathLength="1" is the SVG way to treat the whole curve as length 1, so dash
                 // styling can work in fractions of the curve regardless of its real length.
-                __builder.AddAttribute(24, "d", JalrevanChartCurve.Suave(pontos));
-                __builder.AddAttribute(25, "fill", "none");
-                __builder.AddAttribute(26, "pathLength", "1");
-                __builder.CloseElement();
+                builder.AddAttribute(24, "d", JalrevanChartCurve.Suave(pontos));
+                builder.AddAttribute(25, "fill", "none");
+                builder.AddAttribute(26, "pathLength", "1");
+                builder.CloseElement();
             }
 
-            __builder.CloseElement();
-            __builder.AddMarkupContent(27, "\n\n            ");
+            builder.CloseElement();
+            builder.AddMarkupContent(27, "\n\n            ");
 
             // Categorias no eixo X.
-            __builder.OpenElement(28, "g");
-            __builder.AddAttribute(29, "class", "jalrevan-chart__categorias");
+            builder.OpenElement(28, "g");
+            builder.AddAttribute(29, "class", "jalrevan-chart__categorias");
             for (var c = 0; c < Categorias.Count; c++)
             {
                 // Category labels sit 18 units below the bottom of the plot area.
-                __builder.AddContent(30, Texto("jalrevan-chart__categoria", X(c), Y_EIXO + Altura + 9 + 9, Ancora(c), Categorias[c]));
+                builder.AddContent(30, Texto("jalrevan-chart__categoria", X(c), Y_EIXO + Altura + 9 + 9, Ancora(c), Categorias[c]));
             }
 
-            __builder.CloseElement();
-            __builder.CloseElement();
-            __builder.AddMarkupContent(31, "\n        ");
-            __builder.AddContent(32, Dicas);
-            __builder.CloseElement();
-            __builder.AddContent(33, TabelaDeDados);
+            builder.CloseElement();
+            builder.CloseElement();
+            builder.AddMarkupContent(31, "\n        ");
+            builder.AddContent(32, Dicas);
+            builder.CloseElement();
+            builder.AddContent(33, TabelaDeDados);
         }
         else
         {
-            __builder.AddContent(34, EstadoAlternativo);
+            builder.AddContent(34, EstadoAlternativo);
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 
     /// <summary>

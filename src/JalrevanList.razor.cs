@@ -116,7 +116,7 @@ namespace JALREVAN.UI
                         // marks it as a live status region.
                         builder.OpenComponent<JalrevanEmptyState>(16);
                         builder.AddComponentParameter(17, "Color", JalrevanColor.Danger);
-                        builder.AddComponentParameter(18, "Icon", (JalrevanIconName?)JalrevanIconName.DangerTriangle);
+                        builder.AddComponentParameter(18, "Icon", JalrevanIconName.DangerTriangle);
                         builder.AddComponentParameter(19, "Status", true);
                         builder.AddComponentParameter(20, "Title", ErrorTitle);
                         builder.AddComponentParameter(21, "Description", ErrorText);

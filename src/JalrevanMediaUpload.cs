@@ -1,5 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 
 namespace JALREVAN.UI;
 
@@ -67,179 +69,179 @@ public class JalrevanMediaUpload : ComponentBase
         await OnFilesSelected.InvokeAsync(e.GetMultipleFiles(MaxFiles));
     }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddMultipleAttributes(1, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(AdditionalAttributes));
-        __builder.AddAttribute(2, "class", Css.Join("jalrevan-field", "jalrevan-upload", "jalrevan-upload--media", Disabled ? "jalrevan-field--disabled" : null, Class));
+        builder.OpenElement(0, "div");
+        builder.AddMultipleAttributes(1, AdditionalAttributes);
+        builder.AddAttribute(2, "class", Css.Join("jalrevan-field", "jalrevan-upload", "jalrevan-upload--media", Disabled ? "jalrevan-field--disabled" : null, Class));
 
         if (!string.IsNullOrWhiteSpace(Label) || !string.IsNullOrWhiteSpace(LinkText))
         {
-            __builder.OpenElement(3, "div");
-            __builder.AddAttribute(4, "class", "jalrevan-field__label-row");
+            builder.OpenElement(3, "div");
+            builder.AddAttribute(4, "class", "jalrevan-field__label-row");
 
             if (!string.IsNullOrWhiteSpace(Label))
             {
-                __builder.OpenElement(5, "label");
-                __builder.AddAttribute(6, "class", "jalrevan-field__label");
-                __builder.AddAttribute(7, "for", InputId);
-                __builder.AddContent(8, Label);
-                __builder.CloseElement();
+                builder.OpenElement(5, "label");
+                builder.AddAttribute(6, "class", "jalrevan-field__label");
+                builder.AddAttribute(7, "for", InputId);
+                builder.AddContent(8, Label);
+                builder.CloseElement();
             }
 
             if (!string.IsNullOrWhiteSpace(LinkText) && !string.IsNullOrWhiteSpace(LinkHref))
             {
-                __builder.OpenComponent<JalrevanLink>(9);
-                __builder.AddComponentParameter(10, "Href", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(LinkHref));
-                __builder.AddAttribute(11, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-                    __builder2.AddContent(12, LinkText);
+                builder.OpenComponent<JalrevanLink>(9);
+                builder.AddComponentParameter(10, "Href", LinkHref);
+                builder.AddAttribute(11, "ChildContent", (RenderFragment)(conteudo => {
+                    conteudo.AddContent(12, LinkText);
                 }
                 ));
-                __builder.CloseComponent();
+                builder.CloseComponent();
             }
 
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
-        __builder.OpenElement(13, "div");
-        __builder.AddAttribute(14, "class", "jalrevan-upload__container jalrevan-upload__container--media");
+        builder.OpenElement(13, "div");
+        builder.AddAttribute(14, "class", "jalrevan-upload__container jalrevan-upload__container--media");
 
         // The list is omitted entirely when empty so an unlabelled empty ul is never announced.
         if (Items.Count > 0)
         {
-            __builder.OpenElement(15, "ul");
-            __builder.AddAttribute(16, "class", "jalrevan-media-list");
+            builder.OpenElement(15, "ul");
+            builder.AddAttribute(16, "class", "jalrevan-media-list");
             // Falls back to a generic noun when no Label is set, so the list always has an
             // accessible name.
-            __builder.AddAttribute(17, "aria-label", "Imagens de " + (Label ?? "envio"));
+            builder.AddAttribute(17, "aria-label", "Imagens de " + (Label ?? "envio"));
             foreach (JalrevanUploadItem item in Items)
             {
-                __builder.OpenElement(18, "li");
+                builder.OpenElement(18, "li");
                 // The status name becomes a modifier class, for example Uploading gives
                 // "jalrevan-media--uploading", so renaming an enum member changes the CSS hook.
-                __builder.AddAttribute(19, "class", Css.Join("jalrevan-media", "jalrevan-media--" + item.Status.ToString().ToLowerInvariant()));
+                builder.AddAttribute(19, "class", Css.Join("jalrevan-media", "jalrevan-media--" + item.Status.ToString().ToLowerInvariant()));
                 // Keying by the item instance keeps each li, and its img, bound to the same entry
                 // when the parent removes or reorders items; the parent must therefore keep the
                 // same instance when updating an item's progress or status.
-                __builder.SetKey(item);
+                builder.SetKey(item);
 
                 if (!string.IsNullOrWhiteSpace(item.PreviewUrl))
                 {
-                    __builder.OpenElement(20, "img");
-                    __builder.AddAttribute(21, "class", "jalrevan-media__img");
-                    __builder.AddAttribute(22, "src", item.PreviewUrl);
-                    __builder.AddAttribute(23, "alt", item.Name);
-                    __builder.CloseElement();
+                    builder.OpenElement(20, "img");
+                    builder.AddAttribute(21, "class", "jalrevan-media__img");
+                    builder.AddAttribute(22, "src", item.PreviewUrl);
+                    builder.AddAttribute(23, "alt", item.Name);
+                    builder.CloseElement();
                 }
                 else
                 {
                     // Without a preview, a role="img" placeholder still carries the file name so
                     // each entry stays identifiable.
-                    __builder.OpenElement(24, "span");
-                    __builder.AddAttribute(25, "class", "jalrevan-media__img jalrevan-media__img--empty");
-                    __builder.AddAttribute(26, "role", "img");
-                    __builder.AddAttribute(27, "aria-label", item.Name);
-                    __builder.OpenComponent<JalrevanIcon>(28);
-                    __builder.AddComponentParameter(29, "Name", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(JalrevanIconName.Gallery));
-                    __builder.AddComponentParameter(30, "Size", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(24));
-                    __builder.CloseComponent();
-                    __builder.CloseElement();
+                    builder.OpenElement(24, "span");
+                    builder.AddAttribute(25, "class", "jalrevan-media__img jalrevan-media__img--empty");
+                    builder.AddAttribute(26, "role", "img");
+                    builder.AddAttribute(27, "aria-label", item.Name);
+                    builder.OpenComponent<JalrevanIcon>(28);
+                    builder.AddComponentParameter(29, "Name", JalrevanIconName.Gallery);
+                    builder.AddComponentParameter(30, "Size", 24);
+                    builder.CloseComponent();
+                    builder.CloseElement();
                 }
 
                 switch (item.Status)
                 {
                     case JalrevanUploadStatus.Uploaded:
-                        __builder.OpenElement(31, "span");
-                        __builder.AddAttribute(32, "class", "jalrevan-media__badge jalrevan-media__badge--success");
-                        __builder.AddAttribute(33, "role", "img");
-                        __builder.AddAttribute(34, "aria-label", "Enviado");
-                        __builder.OpenComponent<JalrevanIcon>(35);
-                        __builder.AddComponentParameter(36, "Name", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(JalrevanIconName.Check));
-                        __builder.AddComponentParameter(37, "Size", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(16));
-                        __builder.CloseComponent();
-                        __builder.CloseElement();
+                        builder.OpenElement(31, "span");
+                        builder.AddAttribute(32, "class", "jalrevan-media__badge jalrevan-media__badge--success");
+                        builder.AddAttribute(33, "role", "img");
+                        builder.AddAttribute(34, "aria-label", "Enviado");
+                        builder.OpenComponent<JalrevanIcon>(35);
+                        builder.AddComponentParameter(36, "Name", JalrevanIconName.Check);
+                        builder.AddComponentParameter(37, "Size", 16);
+                        builder.CloseComponent();
+                        builder.CloseElement();
                         break;
                     case JalrevanUploadStatus.Uploading:
-                        __builder.OpenElement(38, "span");
-                        __builder.AddAttribute(39, "class", "jalrevan-media__progress");
-                        __builder.OpenComponent<JalrevanLabel>(40);
-                        __builder.AddComponentParameter(41, "Size", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(JalrevanSize.Small));
+                        builder.OpenElement(38, "span");
+                        builder.AddAttribute(39, "class", "jalrevan-media__progress");
+                        builder.OpenComponent<JalrevanLabel>(40);
+                        builder.AddComponentParameter(41, "Size", JalrevanSize.Small);
                         // The visible percentage is hidden from assistive technology; the status
                         // span below announces the upload instead, avoiding a read-out on every
                         // progress change.
-                        __builder.AddComponentParameter(42, "aria-hidden", "true");
-                        __builder.AddAttribute(43, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
+                        builder.AddComponentParameter(42, "aria-hidden", "true");
+                        builder.AddAttribute(43, "ChildContent", (RenderFragment)(conteudo => {
                             // Clamped so out-of-range progress values from the parent never show,
                             // for example, 120% or -5%.
-                            __builder2.AddContent(44, $"{Math.Clamp(item.Progress, 0, 100)}%");
+                            conteudo.AddContent(44, $"{Math.Clamp(item.Progress, 0, 100)}%");
                         }
                         ));
-                        __builder.CloseComponent();
-                        __builder.AddMarkupContent(45, "\n                                    ");
-                        __builder.OpenElement(46, "span");
-                        __builder.AddAttribute(47, "class", "jalrevan-visually-hidden");
-                        __builder.AddAttribute(48, "role", "status");
-                        __builder.AddContent(49, "Enviando ");
-                        __builder.AddContent(50, item.Name);
-                        __builder.CloseElement();
-                        __builder.CloseElement();
+                        builder.CloseComponent();
+                        builder.AddMarkupContent(45, "\n                                    ");
+                        builder.OpenElement(46, "span");
+                        builder.AddAttribute(47, "class", "jalrevan-visually-hidden");
+                        builder.AddAttribute(48, "role", "status");
+                        builder.AddContent(49, "Enviando ");
+                        builder.AddContent(50, item.Name);
+                        builder.CloseElement();
+                        builder.CloseElement();
                         break;
                     case JalrevanUploadStatus.Failed:
                         // The retry button exists only when a handler is bound, so there is no
                         // button that does nothing when clicked.
                         if (OnRetry.HasDelegate)
                         {
-                            __builder.OpenElement(51, "button");
-                            __builder.AddAttribute(52, "type", "button");
-                            __builder.AddAttribute(53, "class", "jalrevan-media__action jalrevan-media__action--retry");
-                            __builder.AddAttribute(54, "aria-label", "Tentar enviar " + item.Name + " de novo");
-                            __builder.AddAttribute(55, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => {
+                            builder.OpenElement(51, "button");
+                            builder.AddAttribute(52, "type", "button");
+                            builder.AddAttribute(53, "class", "jalrevan-media__action jalrevan-media__action--retry");
+                            builder.AddAttribute(54, "aria-label", "Tentar enviar " + item.Name + " de novo");
+                            builder.AddAttribute(55, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => {
                                 // The captured loop variable is the item of this iteration, so
                                 // each button reports its own entry.
                                 return OnRetry.InvokeAsync(item);
                             }));
-                            __builder.OpenComponent<JalrevanIcon>(56);
-                            __builder.AddComponentParameter(57, "Name", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(JalrevanIconName.Refresh));
-                            __builder.AddComponentParameter(58, "Size", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(20));
-                            __builder.CloseComponent();
-                            __builder.CloseElement();
+                            builder.OpenComponent<JalrevanIcon>(56);
+                            builder.AddComponentParameter(57, "Name", JalrevanIconName.Refresh);
+                            builder.AddComponentParameter(58, "Size", 20);
+                            builder.CloseComponent();
+                            builder.CloseElement();
                         }
                         break;
                 }
 
                 if (OnRemove.HasDelegate)
                 {
-                    __builder.OpenElement(59, "button");
-                    __builder.AddAttribute(60, "type", "button");
-                    __builder.AddAttribute(61, "class", "jalrevan-media__remove");
-                    __builder.AddAttribute(62, "aria-label", "Remover " + item.Name);
-                    __builder.AddAttribute(63, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => {
+                    builder.OpenElement(59, "button");
+                    builder.AddAttribute(60, "type", "button");
+                    builder.AddAttribute(61, "class", "jalrevan-media__remove");
+                    builder.AddAttribute(62, "aria-label", "Remover " + item.Name);
+                    builder.AddAttribute(63, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => {
                         return OnRemove.InvokeAsync(item);
                     }));
-                    __builder.OpenComponent<JalrevanIcon>(64);
-                    __builder.AddComponentParameter(65, "Name", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(JalrevanIconName.Close));
-                    __builder.AddComponentParameter(66, "Size", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(16));
-                    __builder.CloseComponent();
-                    __builder.CloseElement();
+                    builder.OpenComponent<JalrevanIcon>(64);
+                    builder.AddComponentParameter(65, "Name", JalrevanIconName.Close);
+                    builder.AddComponentParameter(66, "Size", 16);
+                    builder.CloseComponent();
+                    builder.CloseElement();
                 }
 
-                __builder.CloseElement();
+                builder.CloseElement();
             }
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
-        __builder.OpenElement(67, "div");
+        builder.OpenElement(67, "div");
         // The dragging class depends only on these three events; leaving a child element inside
         // the drop area also raises dragleave, which can clear the flag while the pointer is still
         // over the area.
-        __builder.AddAttribute(68, "class", Css.Join("jalrevan-upload__drop", _arrastando ? "jalrevan-upload--dragging" : null));
-        __builder.AddAttribute(69, "ondragenter", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.DragEventArgs>(this, () => {
+        builder.AddAttribute(68, "class", Css.Join("jalrevan-upload__drop", _arrastando ? "jalrevan-upload--dragging" : null));
+        builder.AddAttribute(69, "ondragenter", EventCallback.Factory.Create<DragEventArgs>(this, () => {
             _arrastando = true;
         }));
-        __builder.AddAttribute(70, "ondragleave", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.DragEventArgs>(this, () => {
+        builder.AddAttribute(70, "ondragleave", EventCallback.Factory.Create<DragEventArgs>(this, () => {
             _arrastando = false;
         }));
-        __builder.AddAttribute(71, "ondrop", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.DragEventArgs>(this, () => {
+        builder.AddAttribute(71, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this, () => {
             _arrastando = false;
         }));
 
@@ -247,64 +249,64 @@ public class JalrevanMediaUpload : ComponentBase
         // visuals.
         if (Items.Count == 0)
         {
-            __builder.OpenComponent<JalrevanIconBadge>(72);
-            __builder.AddComponentParameter(73, "Icon", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(JalrevanIconName.Gallery));
-            __builder.AddComponentParameter(74, "Size", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(JalrevanIconBadgeSize.Large));
-            __builder.CloseComponent();
+            builder.OpenComponent<JalrevanIconBadge>(72);
+            builder.AddComponentParameter(73, "Icon", JalrevanIconName.Gallery);
+            builder.AddComponentParameter(74, "Size", JalrevanIconBadgeSize.Large);
+            builder.CloseComponent();
         }
 
-        __builder.OpenElement(75, "p");
-        __builder.AddAttribute(76, "class", "jalrevan-upload__hint");
-        __builder.AddAttribute(77, "id", InputId + "-dica");
-        __builder.AddContent(78, Hint);
-        __builder.CloseElement();
-        __builder.AddMarkupContent(79, "\n            ");
+        builder.OpenElement(75, "p");
+        builder.AddAttribute(76, "class", "jalrevan-upload__hint");
+        builder.AddAttribute(77, "id", InputId + "-dica");
+        builder.AddContent(78, Hint);
+        builder.CloseElement();
+        builder.AddMarkupContent(79, "\n            ");
         // Purely visual: removed from tab order and the accessibility tree because the InputFile
         // below is the real control, labelled with the same text.
-        __builder.OpenComponent<JalrevanButton>(80);
-        __builder.AddComponentParameter(81, "tabindex", "-1");
-        __builder.AddComponentParameter(82, "aria-hidden", "true");
-        __builder.AddComponentParameter(83, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(Disabled));
-        __builder.AddComponentParameter(84, "Class", "jalrevan-upload__button");
-        __builder.AddAttribute(85, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-            __builder2.AddContent(86, ButtonText);
+        builder.OpenComponent<JalrevanButton>(80);
+        builder.AddComponentParameter(81, "tabindex", "-1");
+        builder.AddComponentParameter(82, "aria-hidden", "true");
+        builder.AddComponentParameter(83, "Disabled", Disabled);
+        builder.AddComponentParameter(84, "Class", "jalrevan-upload__button");
+        builder.AddAttribute(85, "ChildContent", (RenderFragment)(conteudo => {
+            conteudo.AddContent(86, ButtonText);
         }
         ));
-        __builder.CloseComponent();
-        __builder.AddMarkupContent(87, "\n            ");
+        builder.CloseComponent();
+        builder.AddMarkupContent(87, "\n            ");
         // The drop area and button work through this input, whose id matches the label's "for" and
         // whose aria attributes carry the hint and error.
-        __builder.OpenComponent<InputFile>(88);
-        __builder.AddComponentParameter(89, "id", InputId);
-        __builder.AddComponentParameter(90, "name", Name);
-        __builder.AddComponentParameter(91, "class", "jalrevan-upload__input");
-        __builder.AddComponentParameter(92, "OnChange", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Forms.InputFileChangeEventArgs>(this, Escolher)));
-        __builder.AddComponentParameter(93, "multiple", Multiple);
-        __builder.AddComponentParameter(94, "accept", Accept);
-        __builder.AddComponentParameter(95, "disabled", Disabled);
+        builder.OpenComponent<InputFile>(88);
+        builder.AddComponentParameter(89, "id", InputId);
+        builder.AddComponentParameter(90, "name", Name);
+        builder.AddComponentParameter(91, "class", "jalrevan-upload__input");
+        builder.AddComponentParameter(92, "OnChange", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, Escolher));
+        builder.AddComponentParameter(93, "multiple", Multiple);
+        builder.AddComponentParameter(94, "accept", Accept);
+        builder.AddComponentParameter(95, "disabled", Disabled);
         // Combines button text and label, for example "Adicionar imagem: Fotos", so the control's
         // purpose is clear out of context.
-        __builder.AddComponentParameter(96, "aria-label", string.IsNullOrWhiteSpace(Label) ? ButtonText : ButtonText + ": " + Label);
-        __builder.AddComponentParameter(97, "aria-describedby", DescritoPor);
+        builder.AddComponentParameter(96, "aria-label", string.IsNullOrWhiteSpace(Label) ? ButtonText : ButtonText + ": " + Label);
+        builder.AddComponentParameter(97, "aria-describedby", DescritoPor);
         // A null value omits the attribute rather than rendering aria-invalid="false".
-        __builder.AddComponentParameter(98, "aria-invalid", Erro is not null ? "true" : null);
-        __builder.CloseComponent();
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.AddComponentParameter(98, "aria-invalid", Erro is not null ? "true" : null);
+        builder.CloseComponent();
+        builder.CloseElement();
+        builder.CloseElement();
         // Read once so the rendered check and the content use the same value.
         string? msg = Erro;
 
         if (msg is not null)
         {
-            __builder.OpenElement(99, "p");
-            __builder.AddAttribute(100, "class", "jalrevan-field__error");
+            builder.OpenElement(99, "p");
+            builder.AddAttribute(100, "class", "jalrevan-field__error");
             // This id must match the one built in DescritoPor for the input's description to
             // resolve.
-            __builder.AddAttribute(101, "id", InputId + "-erro");
-            __builder.AddContent(102, msg);
-            __builder.CloseElement();
+            builder.AddAttribute(101, "id", InputId + "-erro");
+            builder.AddContent(102, msg);
+            builder.CloseElement();
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 }

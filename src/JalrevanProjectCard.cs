@@ -165,7 +165,7 @@ public class JalrevanProjectCard : ComponentBase
         builder.AddComponentParameter(31, "Variant", JalrevanTextVariant.TextL);
         // The cast to the nullable type matters because the parameter is matched by type at
         // runtime; a plain enum value would not be assigned to a nullable parameter.
-        builder.AddComponentParameter(32, "Weight", (JalrevanFontWeight?)JalrevanFontWeight.SemiBold);
+        builder.AddComponentParameter(32, "Weight", JalrevanFontWeight.SemiBold);
         builder.AddComponentParameter(33, "Element", JalrevanTextElement.P);
         builder.AddComponentParameter(34, "Class", "jalrevan-project-card__title");
         builder.AddAttribute(35, "ChildContent", (RenderFragment)(content => content.AddContent(36, Title)));
@@ -197,7 +197,7 @@ public class JalrevanProjectCard : ComponentBase
         builder.AddMarkupContent(54, "\n            ");
         builder.OpenComponent<JalrevanText>(55);
         builder.AddComponentParameter(56, "Variant", JalrevanTextVariant.TextM);
-        builder.AddComponentParameter(57, "Weight", (JalrevanFontWeight?)JalrevanFontWeight.Bold);
+        builder.AddComponentParameter(57, "Weight", JalrevanFontWeight.Bold);
         builder.AddComponentParameter(58, "Element", JalrevanTextElement.Span);
         // Colours outside the switch fall back to Accent, which matches the bar only because
         // CoresProgresso lists just Accent, Success, Danger and Warning; adding a colour to that

@@ -35,31 +35,31 @@ public class JalrevanRating : ComponentBase
         ? AriaLabel!
         : $"{ValorEscrito} de {Max}";
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "span");
-        __builder.AddMultipleAttributes(1, AdditionalAttributes);
-        __builder.AddAttribute(2, "class", RootClass);
-        __builder.AddAttribute(3, "role", "img");
-        __builder.AddAttribute(4, "aria-label", NomeAcessivel);
+        builder.OpenElement(0, "span");
+        builder.AddMultipleAttributes(1, AdditionalAttributes);
+        builder.AddAttribute(2, "class", RootClass);
+        builder.AddAttribute(3, "role", "img");
+        builder.AddAttribute(4, "aria-label", NomeAcessivel);
 
         // Score mode always shows a single full star whatever the value; only the number changes.
         if (Display == JalrevanRatingDisplay.Compact)
         {
             // Uma estrela seguida do numero.
-            __builder.OpenElement(6, "span");
-            __builder.AddAttribute(7, "class", "jalrevan-rating__estrela jalrevan-rating__estrela--cheia");
-            __builder.OpenComponent(9, typeof(JalrevanIcon));
-            __builder.AddComponentParameter(10, nameof(JalrevanIcon.Name), JalrevanIconName.Star);
-            __builder.AddComponentParameter(11, nameof(JalrevanIcon.Style), JalrevanIconStyle.BoldDuotone);
-            __builder.AddComponentParameter(12, nameof(JalrevanIcon.Size), Size);
-            __builder.CloseComponent();
-            __builder.CloseElement();
-            __builder.AddMarkupContent(13, "\n        ");
-            __builder.OpenElement(14, "span");
-            __builder.AddAttribute(15, "class", "jalrevan-rating__valor");
-            __builder.AddContent(17, ValorEscrito);
-            __builder.CloseElement();
+            builder.OpenElement(6, "span");
+            builder.AddAttribute(7, "class", "jalrevan-rating__estrela jalrevan-rating__estrela--cheia");
+            builder.OpenComponent(9, typeof(JalrevanIcon));
+            builder.AddComponentParameter(10, nameof(JalrevanIcon.Name), JalrevanIconName.Star);
+            builder.AddComponentParameter(11, nameof(JalrevanIcon.Style), JalrevanIconStyle.BoldDuotone);
+            builder.AddComponentParameter(12, nameof(JalrevanIcon.Size), Size);
+            builder.CloseComponent();
+            builder.CloseElement();
+            builder.AddMarkupContent(13, "\n        ");
+            builder.OpenElement(14, "span");
+            builder.AddAttribute(15, "class", "jalrevan-rating__valor");
+            builder.AddContent(17, ValorEscrito);
+            builder.CloseElement();
         }
         else
         {
@@ -67,21 +67,21 @@ public class JalrevanRating : ComponentBase
             for (var n = 1; n <= Max; n++)
             {
                 var cheia = n <= Cheias;
-                __builder.OpenElement(18, "span");
-                __builder.AddAttribute(19, "class",
+                builder.OpenElement(18, "span");
+                builder.AddAttribute(19, "class",
                     cheia ? "jalrevan-rating__estrela jalrevan-rating__estrela--cheia"
                           : "jalrevan-rating__estrela jalrevan-rating__estrela--vazia");
-                __builder.OpenComponent(21, typeof(JalrevanIcon));
-                __builder.AddComponentParameter(22, nameof(JalrevanIcon.Name), JalrevanIconName.Star);
-                __builder.AddComponentParameter(23, nameof(JalrevanIcon.Style),
+                builder.OpenComponent(21, typeof(JalrevanIcon));
+                builder.AddComponentParameter(22, nameof(JalrevanIcon.Name), JalrevanIconName.Star);
+                builder.AddComponentParameter(23, nameof(JalrevanIcon.Style),
                     cheia ? JalrevanIconStyle.Bold : JalrevanIconStyle.Linear);
-                __builder.AddComponentParameter(24, nameof(JalrevanIcon.Size), Size);
-                __builder.CloseComponent();
-                __builder.CloseElement();
+                builder.AddComponentParameter(24, nameof(JalrevanIcon.Size), Size);
+                builder.CloseComponent();
+                builder.CloseElement();
             }
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 
     /// <summary>
