@@ -65,7 +65,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
             yield break;
         }
 
-        const double passo = 0.18479956785822313;
+        const double passo = Math.PI / TracosNaMeiaVolta;
         // With this step, the gap between dashes works out to 0.03 radians. passo / 3 only takes
         // over if the step were smaller than 0.09.
         var folga = Math.Min(0.03, passo / 3);
@@ -149,7 +149,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
             }
 
             builder.CloseElement();
-            builder.AddMarkupContent(TracosNaMeiaVolta, "\n\n            ");
+            builder.AddMarkupContent(17, "\n\n            ");
             builder.AddContent(18, Dicas);
 
             // The centre block is rendered only when there is a value or a detail to show in it.

@@ -56,7 +56,7 @@ public class JalrevanMap : ComponentBase
     /// The cx and cy values are written in this 407 × 172 space. With preserveAspectRatio "none" it
     /// is stretched to the drawing's box, so the radius of 4 can render as an ellipse.
     /// </summary>
-    private static string Viewbox => $"0 0 {Num(407)} {Num(172)}";
+    private static string Viewbox => $"0 0 {Num(JalrevanMapProjection.Largura)} {Num(JalrevanMapProjection.Altura)}";
 
     /// <summary>Os pontos que entram no desenho.</summary>
     private IReadOnlyList<JalrevanMapMarker> Visiveis =>

@@ -59,7 +59,7 @@ public class JalrevanMultilayerDonutChart : JalrevanRadialChartBase
     /// <summary>Uma camada do desenho: o raio externo, o raio interno e a fração preenchida, já calculados.</summary>
     private sealed record Anel(int Indice, double Externo, double Interno, double Fracao);
 
-    private string ViewBox => $"0 0 {Svg(248)} {Svg(248)}";
+    private string ViewBox => $"0 0 {Svg(Lado)} {Svg(Lado)}";
 
     private protected override IReadOnlyList<PontoDeFoco> Focos
     {
@@ -112,7 +112,7 @@ public class JalrevanMultilayerDonutChart : JalrevanRadialChartBase
                 var anel = Aneis[i];
                 builder.OpenElement(11, "path");
                 builder.AddAttribute(12, "class", "jalrevan-chart__trilha jalrevan-chart__cor--neutral-100");
-                builder.AddAttribute(13, "d", JalrevanChartArc.Setor(124, 124, anel.Externo, anel.Interno, JalrevanChartArc.Topo, JalrevanChartArc.Topo + Math.Tau));
+                builder.AddAttribute(13, "d", JalrevanChartArc.Setor(Centro, Centro, anel.Externo, anel.Interno, JalrevanChartArc.Topo, JalrevanChartArc.Topo + Math.Tau));
                 builder.CloseElement();
                 if (anel.Fracao > 0)
                 {
@@ -120,7 +120,7 @@ public class JalrevanMultilayerDonutChart : JalrevanRadialChartBase
                     builder.AddAttribute(15, "class", "jalrevan-chart__fatia " + JalrevanChartRamp.Radial(Palette, anel.Indice, Fatias.Count));
                     // The fill starts at the same angle as the track and sweeps its fraction of a
                     // full turn, so 0.5 covers half the ring.
-                    builder.AddAttribute(16, "d", JalrevanChartArc.Setor(124, 124, anel.Externo, anel.Interno, JalrevanChartArc.Topo, JalrevanChartArc.Topo + anel.Fracao * Math.Tau));
+                    builder.AddAttribute(16, "d", JalrevanChartArc.Setor(Centro, Centro, anel.Externo, anel.Interno, JalrevanChartArc.Topo, JalrevanChartArc.Topo + anel.Fracao * Math.Tau));
                     builder.CloseElement();
                 }
             }

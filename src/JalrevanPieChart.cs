@@ -13,7 +13,7 @@ public class JalrevanPieChart : JalrevanRadialChartBase
     /// The viewBox is as wide as the circle's diameter. The centre and the radius are both 124, so
     /// the pie touches all four edges.
     /// </summary>
-    private string ViewBox => $"0 0 {Svg(248)} {Svg(248)}";
+    private string ViewBox => $"0 0 {Svg(Lado)} {Svg(Lado)}";
 
     private protected override IReadOnlyList<PontoDeFoco> Focos
     {
@@ -25,7 +25,7 @@ public class JalrevanPieChart : JalrevanRadialChartBase
             lista.AddRange(Pedacos(JalrevanChartArc.Topo, Math.Tau).Select(p => FocoDaFatia(
                 p.Indice,
                 (p.Inicio + p.Fim) / 2,
-                124 * 0.6,
+                RaioExterno * 0.6,
                 [new ItemDaDica(JalrevanChartRamp.Radial(Palette, p.Indice, Fatias.Count), Porcentagem(p.Fracao), Formatar(p.Fatia.Value))])));
             return lista;
         }
@@ -57,7 +57,7 @@ public class JalrevanPieChart : JalrevanRadialChartBase
             {
                 builder.OpenElement(11, "path");
                 builder.AddAttribute(12, "class", "jalrevan-chart__trilha jalrevan-chart__cor--neutral-100");
-                builder.AddAttribute(13, "d", JalrevanChartArc.Setor(124, 124, 124, 0, JalrevanChartArc.Topo, JalrevanChartArc.Topo + Math.Tau));
+                builder.AddAttribute(13, "d", JalrevanChartArc.Setor(Centro, Centro, RaioExterno, 0, JalrevanChartArc.Topo, JalrevanChartArc.Topo + Math.Tau));
                 builder.CloseElement();
             }
 
@@ -67,7 +67,7 @@ public class JalrevanPieChart : JalrevanRadialChartBase
                 builder.AddAttribute(15, "class", "jalrevan-chart__fatia " + JalrevanChartRamp.Radial(Palette, pedaco.Indice, Fatias.Count));
                 // An inner radius of 0 turns the ring sector into a wedge that closes at the
                 // centre. The slices follow one another from the top around a full turn.
-                builder.AddAttribute(16, "d", JalrevanChartArc.Setor(124, 124, 124, 0, pedaco.Inicio, pedaco.Fim));
+                builder.AddAttribute(16, "d", JalrevanChartArc.Setor(Centro, Centro, RaioExterno, 0, pedaco.Inicio, pedaco.Fim));
                 builder.CloseElement();
             }
 
