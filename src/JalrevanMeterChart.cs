@@ -88,10 +88,10 @@ public class JalrevanMeterChart : JalrevanRadialChartBase
         {
             var lista = new List<PontoDeFoco>();
             lista.AddRange(Segmentos().Select(seg => new PontoDeFoco(
-                X: seg.X / LarguraTotal * AlturaBarra,
+                X: seg.X / LarguraTotal * 100,
                 Y: 0,
-                Largura: seg.Largura / LarguraTotal * AlturaBarra,
-                Altura: AlturaBarra,
+                Largura: seg.Largura / LarguraTotal * 100,
+                Altura: 100,
                 Titulo: Fatias[seg.Indice].Name,
                 Itens: [new ItemDaDica(JalrevanChartRamp.Medidor(Palette, seg.Indice, Fatias.Count), Porcentagem(seg.Fracao), Formatar(Fatias[seg.Indice].Value))])));
             return lista;
