@@ -43,7 +43,7 @@ public class JalrevanRating : ComponentBase
         builder.AddAttribute(3, "role", "img");
         builder.AddAttribute(4, "aria-label", NomeAcessivel);
 
-        // Score mode always shows a single full star whatever the value; only the number changes.
+        // Compact mode always shows a single full star whatever the value; only the number changes.
         if (Display == JalrevanRatingDisplay.Compact)
         {
             // Uma estrela seguida do numero.
