@@ -157,7 +157,7 @@ public abstract class JalrevanChartBase : ComponentBase, IAsyncDisposable
     /// </summary>
     private static string Resumo(PontoDeFoco f)
     {
-        string itens = string.Join(", ", System.Linq.Enumerable.Select(f.Itens, i => i.Nome + ": " + i.Valor));
+        string itens = string.Join(", ", f.Itens.Select(i => i.Nome + ": " + i.Valor));
         return f.Titulo.Length > 0 ? $"{f.Titulo}. {itens}" : itens;
     }
 
@@ -323,8 +323,8 @@ internal static class JalrevanChartRamp
     /// <summary>A classe da cor por índice; além do último, repete-o.</summary>
     private static string Classe(string[][] rampa, JalrevanChartPalette paleta, int indice, int total)
     {
-        // Full colour ignores the ramp and the total; indices past the fifth reuse danger-500...
-        // actually the last entry, info-500.
+        // Full colour ignores the ramp and the total; indices past the fifth reuse the last
+        // entry, info-500.
         if (paleta == JalrevanChartPalette.FullColor)
             return "jalrevan-chart__cor--" + Cheias[Math.Clamp(indice, 0, Cheias.Length - 1)];
         // The total is clamped, so 0 series reads the first row and more series than rows reads

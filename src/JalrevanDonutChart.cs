@@ -42,7 +42,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
     /// A full ring starts at 3π/2 and sweeps 2π. A half ring starts at π and sweeps π, drawing only
     /// the upper half.
     /// </summary>
-    private double Inicio => Meia ? Math.PI : 3 * Math.PI / 2;
+    private double Inicio => Meia ? JalrevanChartArc.Esquerda : JalrevanChartArc.Topo;
 
     private double Varredura => Meia ? Math.PI : 2 * Math.PI;
 
@@ -68,7 +68,7 @@ public class JalrevanDonutChart : JalrevanRadialChartBase
         const double passo = Math.PI / TracosNaMeiaVolta;
         // With this step, the gap between dashes works out to 0.03 radians. passo / 3 only takes
         // over if the step were smaller than 0.09.
-        var folga = Math.Min(0.03, passo / 3);
+        var folga = Math.Min(JalrevanChartArc.Folga, passo / 3);
         // Dashes start on a grid measured from Inicio, not from de. That way dashes from
         // neighbouring slices and from the track line up. The 1e-9 tolerance stops rounding from
         // skipping a grid point or adding one.

@@ -76,7 +76,7 @@ public abstract class JalrevanRadialChartBase : JalrevanChartBase
             double sweep = fracao * varredura;
 
             // Respiro de até 0,03 rad entre fatias, nunca mais que metade da fatia.
-            double respiro = fatiaMeta ? 0 : Math.Min(0.03, sweep / 2);
+            double respiro = fatiaMeta ? 0 : Math.Min(JalrevanChartArc.Folga, sweep / 2);
             // Zero and negative slices are skipped, so Indice keeps the position in Slices for
             // palette and focus lookups.
             resultado.Add(new Pedaco(indice, Fatias[indice], cursor, cursor + sweep - respiro, fracao));
