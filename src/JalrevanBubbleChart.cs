@@ -102,7 +102,7 @@ public class JalrevanBubbleChart : JalrevanRadialChartBase
         var maior = validas.Max(f => f.Value);
         // The row is picked by the number of positive slices, not by the total slice count. With
         // five slices of which two are zero, the three-bubble arrangement is used.
-        var raios = Arranjo[Math.Min(validas.Count, Arranjo.Length) - 1];
+        var centros = Arranjo[Math.Min(validas.Count, Arranjo.Length) - 1];
 
         var bolhas = new List<Bolha>(validas.Count);
         // posicao counts only the bubbles already placed. indice keeps the slice's place in
@@ -118,16 +118,16 @@ public class JalrevanBubbleChart : JalrevanRadialChartBase
 
             // Area follows the value. With a largest value of 100, a value of 25 gives 212 × √0.25
             // = 106, and a value of 1 gives 21.2, which is raised to 50.
-            var sombra = Math.Max(DiametroMaximo * Math.Sqrt(valor / maior), DiametroMinimo);
-            var raio = sombra / 2;
-            var (cx, cy) = raios[Math.Min(posicao, raios.Length - 1)];
+            var diametro = Math.Max(DiametroMaximo * Math.Sqrt(valor / maior), DiametroMinimo);
+            var raio = diametro / 2;
+            var (cx, cy) = centros[Math.Min(posicao, centros.Length - 1)];
 
             // Uma bolha centrada numa borda cairia com metade para fora do `viewBox`: ela e encostada
             // por dentro da borda.
             var x = cx <= 0 ? raio : cx >= LarguraTotal ? LarguraTotal - raio : cx;
             // The fraction is taken against the effective total, not the largest value, so the
             // labels add up across slices.
-            bolhas.Add(new Bolha(indice, x, cy, sombra, valor / total));
+            bolhas.Add(new Bolha(indice, x, cy, diametro, valor / total));
             posicao++;
         }
 

@@ -7,7 +7,7 @@ namespace JALREVAN.UI;
 ///
 /// Três decisões:
 /// <list type="bullet">
-///   <item>O zero sempre entra no domínio, então a barra parte do chão — como a planilha (derivacoesVazao!$G$33:$G$40).</item>
+///   <item>O zero sempre entra no domínio, então a barra parte do chão — como a planilha.</item>
 ///   <item>O mínimo é arredondado PARA BAIXO no passo e o passo é redondo, então os degraus caem em valores redondos.</item>
 ///   <item>Por padrão, sete degraus: é o que o kit desenha.</item>
 /// </list>
