@@ -84,7 +84,7 @@ public class JalrevanFileTypeCard : ComponentBase
         builder.CloseElement();
 
         // The default status shows only the size, with no status icon or text.
-        if (Status != default)
+        if (Status != JalrevanUploadStatus.None)
         {
             builder.AddMarkupContent(19, "<span aria-hidden=\"true\">-</span>\n                ");
             builder.OpenElement(20, "span");

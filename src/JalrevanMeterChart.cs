@@ -110,7 +110,7 @@ public class JalrevanMeterChart : JalrevanRadialChartBase
         builder.AddAttribute(2, "class", RootClass);
         // The bar is drawn only in the default state. Any other state replaces both the drawing
         // and the table with the alternative view.
-        if (Estado == default)
+        if (Estado == EstadoDoGrafico.Desenho)
         {
             builder.OpenElement(3, "div");
             builder.AddAttribute(4, "class", "jalrevan-chart__area");

@@ -94,7 +94,7 @@ public class JalrevanMultilayerDonutChart : JalrevanRadialChartBase
         builder.OpenElement(0, "figure");
         builder.AddMultipleAttributes(1, AdditionalAttributes);
         builder.AddAttribute(2, "class", RootClass);
-        if (Estado == default)
+        if (Estado == EstadoDoGrafico.Desenho)
         {
             builder.OpenElement(3, "div");
             builder.AddAttribute(4, "class", "jalrevan-chart__radial jalrevan-chart__area");

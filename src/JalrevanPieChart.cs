@@ -40,7 +40,7 @@ public class JalrevanPieChart : JalrevanRadialChartBase
         builder.AddAttribute(2, "class", RootClass);
         // The pie is drawn only in the default state. Otherwise, the alternative view takes the
         // place of both the drawing and the table.
-        if (Estado == default)
+        if (Estado == EstadoDoGrafico.Desenho)
         {
             builder.OpenElement(3, "div");
             builder.AddAttribute(4, "class", "jalrevan-chart__area");

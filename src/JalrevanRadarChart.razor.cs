@@ -37,7 +37,7 @@ public partial class JalrevanRadarChart : JalrevanSeriesChartBase
     private string ViewBox => "0 0 " + JalrevanChartScale.Svg(LarguraDoQuadro) + " " + JalrevanChartScale.Svg(AlturaDoQuadro);
 
     /// <summary>A primeira categoria fica no topo; as seguintes andam em sentido horario.</summary>
-    private double Angulo(int categoria) => (1.5 * Math.PI) + (Faixa * categoria);
+    private double Angulo(int categoria) => JalrevanChartArc.Topo + (Faixa * categoria);
 
     /// <summary>O ponto da categoria informada, na fracao dada do raio externo.</summary>
     private (double X, double Y) Ponto(int categoria, double fracao)
