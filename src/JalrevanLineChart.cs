@@ -79,7 +79,7 @@ public class JalrevanLineChart : JalrevanSeriesChartBase
             for (var c = 0; c < Categorias.Count; c++)
             {
                 // Category labels sit 18 units below the bottom of the plot area.
-                builder.AddContent(30, Texto("jalrevan-chart__categoria", X(c), Y_EIXO + Altura + 9 + 9, Ancora(c), Categorias[c]));
+                builder.AddContent(30, Texto("jalrevan-chart__categoria", X(c), Y_EIXO + Altura + 18, Ancora(c), Categorias[c]));
             }
 
             builder.CloseElement();
